@@ -11,10 +11,10 @@ using System.Xml.Serialization;
 /// </summary>
 public class Achievement {
 	[XmlAttribute]
-	public readonly string slug; // Internal handle
-	public readonly string name; // User-readable
-	public readonly string description; // Additional clarifying detail; shown in pop-up
-	public readonly IImage icon; // Used in a variety of displays
+	public string slug; // Internal handle
+	public string name; // User-readable
+	public string description; // Additional clarifying detail; shown in pop-up
+	public IImage icon; // Used in a variety of displays
 	
 	[XmlArrayItem("achievement")]
 	public List<AchievementRef> meta; // Not used in LevelQ

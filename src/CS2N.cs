@@ -23,7 +23,7 @@ public class CS2N : ILocalSession
     /// <summary>
     /// The base URL to the service.
     /// </summary>
-    private const string server = "https://www.cs2n.org";
+    private static readonly string server = Environment.GetEnvironmentVariable("CS2N_SERVER") ?? "https://www.cs2n.org";
 
     /// <summary>
     /// The oauth key.
@@ -71,67 +71,67 @@ public class CS2N : ILocalSession
     /// <summary>
     /// Url for requesting an Oauth token.
     /// </summary>
-    private const string requestTokenUrl = server + "/api/remote_authenticate";
+    private static readonly string requestTokenUrl = server + "/api/remote_authenticate";
 
     /// <summary>
     /// Url for requesting user info.
     /// </summary>
-    private const string userInfoUrl = server + "/api/get_user_info";
+    private static readonly string userInfoUrl = server + "/api/get_user_info";
 
     /// <summary>
     /// Url for retrieving the online achievements.
     /// </summary>
-    private const string getAchievementsUrl = server + "/api/get_user_milestones.xml";
+    private static readonly string getAchievementsUrl = server + "/api/get_user_milestones.xml";
 
     /// <summary>
     /// Url for posting which achievements have been awarded by the local session.
     /// </summary>
-    private const string updateAchievementsUrl = server + "/api/update_user_checkpoints";
+    private static readonly string updateAchievementsUrl = server + "/api/update_user_checkpoints";
 
     /// <summary>
     /// Deletes all user achievements.
     /// </summary>
-    private const string deleteAchievementsUrl = server + "/api/delete_user_milestones";
+    private static readonly string deleteAchievementsUrl = server + "/api/delete_user_milestones";
 
     /// <summary>
     /// Gets the unique content id depending on the name provided.
     /// </summary>
-    private const string contentIdUrl = server + "/api/get_content_id.xml";
+    private static readonly string contentIdUrl = server + "/api/get_content_id.xml";
 
     /// <summary>
     /// Url used for listing available product downloads.
     /// </summary>
-    private const string versionCheckUrl = server + "/api/get_latest_content_download_version.xml";
+    private static readonly string versionCheckUrl = server + "/api/get_latest_content_download_version.xml";
 
     /// <summary>
     /// Url for retreiving the download URL for a specific level.
     /// </summary>
-    private const string downloadUrl = server + "/api/get_download_url";
+    private static readonly string downloadUrl = server + "/api/get_download_url";
 
     /// <summary>
     /// Url for retrieving CS2N server time and date.
     /// </summary>
-    private const string getTimeUrl = server + "/api/get_current_time";
+    private static readonly string getTimeUrl = server + "/api/get_current_time";
 
     /// <summary>
     /// Url for retrieving competition scores.
     /// </summary>
-    private const string getScoreUrl = server + "/api/get_user_competition_score.xml";
+    private static readonly string getScoreUrl = server + "/api/get_user_competition_score.xml";
 
     /// <summary>
     /// Url for submitting competition scores.
     /// </summary>
-    private const string updateScoreUrl = server + "/api/update_user_competition_score.xml";
+    private static readonly string updateScoreUrl = server + "/api/update_user_competition_score.xml";
 
     /// <summary>
     /// Url for posting user meta data.
     /// </summary>
-    private const string updateUserMetaUrl = server + "/api/update_user_content_meta";
+    private static readonly string updateUserMetaUrl = server + "/api/update_user_content_meta";
 
     /// <summary>
     /// Url for getting user meta data.
     /// </summary>
-    private const string getUserMetaUrl = server + "/api/get_user_content_meta";
+    private static readonly string getUserMetaUrl = server + "/api/get_user_content_meta";
     #endregion
 
     /// <summary>

@@ -146,7 +146,7 @@ public class Ch4RFG : MonoBehaviour
 	}		
 	
 	/// <summary>
-	/// Makes one leader with Ch4FA plus schoolOfFish followers of the same prefab parented under
+	/// Makes one leader with FishAnimation plus schoolOfFish followers of the same prefab parented under
 	/// it.
 	/// </summary>
 	void SchoolFish()
@@ -155,7 +155,7 @@ public class Ch4RFG : MonoBehaviour
 		GameObject school = SchoolList[UnityEngine.Random.Range(0, SchoolList.Length)];
 		GameObject spawnFish = Instantiate(school) as GameObject;
 		
-		spawnFish.AddComponent<Ch4FA>();
+		spawnFish.AddComponent<FishAnimation>();
 		//Set Spawn Position
 		spawnFish.transform.position = location; 
 		spawnFish.transform.rotation = new Quaternion(0,0,0,0);			
@@ -168,9 +168,7 @@ public class Ch4RFG : MonoBehaviour
          GameObject aFish = Instantiate(school) as GameObject; 
          aFish.transform.parent = spawnFish.transform;
 			aFish.transform.rotation = Quaternion.identity;
-			// This sets the world position, not a local offset, so followers are placed near the
-			// world origin (x = 1, 2, 3...) and not next to the leader.
-			aFish.transform.position = new Vector3(i*1, UnityEngine.Random.Range(-5f, 5f),0);
+			aFish.transform.localPosition = new Vector3(i*1, UnityEngine.Random.Range(-5f, 5f),0);
 		}
 	}
 	
@@ -180,7 +178,7 @@ public class Ch4RFG : MonoBehaviour
 		GameObject largeSchool = LargeList[UnityEngine.Random.Range(0, LargeList.Length)];
 		GameObject spawnFish = Instantiate(largeSchool) as GameObject;
 		
-		spawnFish.AddComponent<Ch4FA>();
+		spawnFish.AddComponent<FishAnimation>();
 		//Set Spawn Position
 		spawnFish.transform.position = location;
 		spawnFish.transform.rotation = new Quaternion(0,0,0,0);	
@@ -193,8 +191,8 @@ public class Ch4RFG : MonoBehaviour
          GameObject aFish = Instantiate(largeSchool) as GameObject;	
          aFish.transform.parent = spawnFish.transform;
 			aFish.transform.rotation = Quaternion.identity;
-			// Half-unit spacing along x: 35 followers span x from 0.5 to 17.5 in world space.
-			aFish.transform.position = new Vector3(i*0.5f, UnityEngine.Random.Range(-5f, 5f),0);
+			// Half-unit spacing along x: 35 followers span x from 0.5 to 17.5 beside the leader.
+			aFish.transform.localPosition = new Vector3(i*0.5f, UnityEngine.Random.Range(-5f, 5f),0);
 		}
 	}
 	
@@ -204,7 +202,7 @@ public class Ch4RFG : MonoBehaviour
 		GameObject singleFish = SingleList[UnityEngine.Random.Range(0, SingleList.Length)];
 		GameObject spawnFish = Instantiate(singleFish) as GameObject;
 
-		spawnFish.AddComponent<Ch4FA>();
+		spawnFish.AddComponent<FishAnimation>();
 		//Set Spawn Position
 		spawnFish.transform.position = location;	
 		spawnFish.transform.parent = transform;
@@ -234,7 +232,7 @@ public class Ch4RFG : MonoBehaviour
 		}
 		if (thisFishIs == "p_stingray(Clone)") //Allow Rotation
 		{
-    	spawnFish.AddComponent<Ch4FA>();
+    	spawnFish.AddComponent<FishAnimation>();
 		}	
 	}
 }

@@ -87,7 +87,7 @@ public abstract class ILocalSession : Session
             modified = false;
             foreach (Achievement ach in achievementInfo)
             {
-                if (ach.meta.Length == 0) continue;
+                if (ach.meta.Count == 0) continue;
                 if (CheckAchievement(ach.Ref())) continue;
                 // A meta badge is earned when every badge in its meta list is earned; badges with
                 // an empty list are skipped.

@@ -199,7 +199,7 @@ public class RandomFishGenerator : MonoBehaviour {
 		//adds the right script to the right fish
 		if(name == "p_jellyfishcluster(Clone)" || name == "p_black_sea_nettle(Clone)")
 		{
-			specialFish.AddComponent<Ch1JellyFish>();
+			specialFish.AddComponent<JellyFishAnimation>();
 		}
 		
 		if(name == "p_stingray(Clone)")

@@ -1,0 +1,41 @@
+// Stands in for the OAuth 1.0a client library that CS2N.cs calls: the token service's answer.
+using System;
+using System.Collections.Generic;
+
+namespace OAuth
+{
+    /// <summary>
+    /// The answer of a token request, form encoded ("oauth_token=..&amp;oauth_token_secret=..").
+    /// </summary>
+    public class OAuthResponse
+    {
+        readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The whole answer.
+        /// </summary>
+        public string AllText { get; private set; }
+
+        /// <summary>
+        /// Reads the answer <paramref name="text"/>.
+        /// </summary>
+        public OAuthResponse(string text)
+        {
+            AllText = text;
+            foreach (string pair in (text ?? "").Split('&'))
+            {
+                int equals = pair.IndexOf('=');
+                if (equals > 0)
+                    values[Uri.UnescapeDataString(pair.Substring(0, equals))] = Uri.UnescapeDataString(pair.Substring(equals + 1).Replace('+', ' '));
+            }
+        }
+
+        /// <summary>
+        /// The value named <paramref name="name"/> in the answer, or null.
+        /// </summary>
+        public string this[string name]
+        {
+            get { string value; return values.TryGetValue(name, out value) ? value : null; }
+        }
+    }
+}

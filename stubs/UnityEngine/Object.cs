@@ -1,0 +1,70 @@
+// Part of the engine's plain stand-in: UnityEngine.Object and the script attributes.
+using System;
+using System.Linq;
+
+namespace UnityEngine;
+
+/// <summary>Base of everything the engine keeps: a name, an id, and "null" once destroyed.</summary>
+public class Object
+{
+    static int lastId;
+    readonly int id = ++lastId;
+    string objectName = "";
+    internal bool destroyed;
+
+    /// <summary>The object's name (a component's is its GameObject's).</summary>
+    public virtual string name { get { return objectName; } set { objectName = value; } }
+    /// <summary>Editor visibility (no effect here).</summary>
+    public HideFlags hideFlags;
+    public int GetInstanceID() => id;
+
+    static bool IsNull(Object o) => (object)o == null || o.destroyed;
+    /// <summary>False for null and destroyed objects; a destroyed object equals null.</summary>
+    public static implicit operator bool(Object o) => !IsNull(o);
+    public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
+    public static bool operator !=(Object a, Object b) => !(a == b);
+    public override bool Equals(object other) => other == null ? IsNull(this) : ReferenceEquals(this, other);
+    public override int GetHashCode() => id;
+    public override string ToString() => name + " (" + GetType().FullName + ")";
+
+    /// <summary>Copies the object (the whole hierarchy of a GameObject or Component), named "name(Clone)".</summary>
+    public static Object Instantiate(Object original) => PlayerLoop.Instantiate(original, null, Quaternion.identity);
+    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => PlayerLoop.Instantiate(original, position, rotation);
+
+    /// <summary>Destroys the object at the end of the frame (t seconds on), with OnDestroy.</summary>
+    public static void Destroy(Object obj, float t = 0) { if (obj) PlayerLoop.destroys.Add((obj, PlayerLoop.time + t)); }
+    public static void DestroyImmediate(Object obj) { if (obj) PlayerLoop.DestroyNow(obj); }
+
+    /// <summary>Keeps the object's root GameObject through level loads.</summary>
+    public static void DontDestroyOnLoad(Object target)
+    {
+        GameObject g = target as GameObject ?? (target as Component)?.gameObject;
+        if (g) g.transform.root.gameObject.persistent = true;
+    }
+
+    /// <summary>Scene objects (active, not assets, not destroyed) of the type.</summary>
+    public static Object[] FindObjectsOfType(Type type) => PlayerLoop.SceneObjects(type).ToArray();
+    public static Object FindObjectOfType(Type type) => PlayerLoop.SceneObjects(type).FirstOrDefault();
+    public static T[] FindObjectsOfType<T>() => PlayerLoop.SceneObjects(typeof(T)).OfType<T>().ToArray();
+    public static T FindObjectOfType<T>() => PlayerLoop.SceneObjects(typeof(T)).OfType<T>().FirstOrDefault();
+}
+
+/// <summary>Editor visibility flags.</summary>
+public enum HideFlags { None = 0, HideInHierarchy = 1 }
+
+/// <summary>AddComponent adds these component types first when missing.</summary>
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+public sealed class RequireComponent : Attribute
+{
+    public Type m_Type0, m_Type1, m_Type2;
+    public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+}
+
+/// <summary>The editor's menu entry for a script (no effect here).</summary>
+public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+
+/// <summary>A non-public script field that Instantiate copies.</summary>
+[AttributeUsage(AttributeTargets.Field)]
+public sealed class SerializeField : Attribute { }
