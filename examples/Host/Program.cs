@@ -10,9 +10,17 @@ using UnityEngine;
 public static class Program
 {
     const string Help = "commands: click N, type N TEXT, key Return|Space, wait SECONDS, axis NAME VALUE, move X Y Z [VX VY VZ], "
-        + "show NAME|robot[/CHILD..], emulator run|stop, motor CHANNEL COMMAND [MODE SETPOINT], brake CHANNEL MODE, channel N, platform NAME, quit";
+        + "show NAME|robot[/CHILD..], emulator run|stop, motor CHANNEL COMMAND [MODE SETPOINT], brake CHANNEL MODE, channel N, platform NAME, level NAME, quit";
 
     static int logShown, urlsShown;
+
+    /// <summary>
+    /// The host's own output; the engine's console printing is silenced, as its log and opened
+    /// addresses are printed after each command.
+    /// </summary>
+    static System.IO.TextWriter output;
+
+    static void Say(string text) => output.WriteLine(text);
 
     /// <summary>
     /// Runs the host until "quit" or the end of the input.
@@ -24,6 +32,8 @@ public static class Program
         {
             Application.persistentDataPath = dataPath;
         }
+        output = System.Console.Out;
+        System.Console.SetOut(System.IO.TextWriter.Null);
         Scenes.Register();
         PlayerLoop.LoadLevelNow("Main Menu");
         Run(2);
@@ -32,20 +42,20 @@ public static class Program
         while ((line = System.Console.ReadLine()) != null && line.Trim() != "quit")
         {
             if (line.Trim() == "") continue;
-            System.Console.WriteLine("> " + line.Trim());
+            Say("> " + line.Trim());
             try
             {
                 string error = Command(line.Trim().Split(' '));
                 if (error != null)
                 {
-                    System.Console.WriteLine(error);
+                    Say(error);
                     continue;
                 }
                 Run(2);
             }
             catch (System.Exception e)
             {
-                System.Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+                Say("error: " + e.GetType().Name + ": " + e.Message);
             }
             Print();
         }
@@ -96,6 +106,7 @@ public static class Program
             new BinderData.Motor(int.Parse(words[1])).Brake = System.Enum.Parse<TMotorBrakeModes>(words[2].StartsWith("motor") ? words[2] : "motor" + words[2], true);
             break;
         case "channel": Channel(int.Parse(rest)); break;
+        case "level": Application.LoadLevel(rest); break;
         case "platform": BinderData.PlatformType = System.Enum.Parse<TPlatformType>(rest, true); break;
         default: return "unknown command \"" + words[0] + "\"; " + Help;
         }
@@ -117,7 +128,7 @@ public static class Program
     {
         for (int i = 0; i < GUIPass.controls.Count; i++)
         {
-            System.Console.WriteLine("  " + i + ": " + GUIPass.controls[i]);
+            Say("  " + i + ": " + GUIPass.controls[i].ToString().Replace("\n", "\\n"));
         }
         List<string> log = Debug.log.Skip(logShown).ToList();
         logShown = Debug.log.Count;
@@ -125,14 +136,14 @@ public static class Program
         {
             int repeats = 1;
             while (i + 1 < log.Count && log[i + 1] == log[i]) { repeats++; i++; }
-            System.Console.WriteLine("log: " + log[i] + (repeats > 1 ? " (" + repeats + " times)" : ""));
+            Say("log: " + log[i] + (repeats > 1 ? " (" + repeats + " times)" : ""));
         }
         foreach (string url in Application.openedURLs.Skip(urlsShown))
         {
-            System.Console.WriteLine("opened: " + url);
+            Say("opened: " + url);
         }
         urlsShown = Application.openedURLs.Count;
-        System.Console.WriteLine("level: " + Application.loadedLevelName);
+        Say("level: " + Application.loadedLevelName);
     }
 
     /// <summary>
@@ -151,19 +162,19 @@ public static class Program
         }
         if (found == null)
         {
-            System.Console.WriteLine("no object \"" + path + "\"");
+            Say("no object \"" + path + "\"");
             return;
         }
-        System.Console.WriteLine(found.name + " at " + found.transform.position + " angles " + found.transform.localEulerAngles);
+        Say(found.name + " at " + found.transform.position + " angles " + found.transform.localEulerAngles);
         foreach (Component component in found.GetComponents<Component>())
         {
-            System.Console.WriteLine("  " + Describe(component));
+            Say("  " + Describe(component));
         }
         int shown = 0;
         foreach (Transform child in found.transform)
         {
-            if (shown++ == 30) { System.Console.WriteLine("  ... " + found.transform.childCount + " children"); break; }
-            System.Console.WriteLine("  child " + child.name + " at " + child.position + (child.childCount > 0 ? ", " + child.childCount + " children" : ""));
+            if (shown++ == 30) { Say("  ... " + found.transform.childCount + " children"); break; }
+            Say("  child " + child.name + " at " + child.position + (child.childCount > 0 ? ", " + child.childCount + " children" : ""));
         }
     }
 
@@ -172,7 +183,8 @@ public static class Program
         string text = component.GetType().Name + (component is Behaviour behaviour && !behaviour.enabled ? " (disabled)" : "");
         switch (component)
         {
-        case Light light: return text + ": color " + light.color;
+        case Light light: return text + ": color RGB " + light.color.r.ToString("F1") + ", " + light.color.g.ToString("F1") + ", " + light.color.b.ToString("F1");
+        case CheckpointTrigger checkpoint: return text + ": checkpoint " + checkpoint.checkPointIndex + (AtlantisPathLogic.GetCheckPointPassed(checkpoint.checkPointIndex) ? " passed" : " not passed");
         case AudioSource audio:
             return text + ": clip " + (audio.clip != null ? audio.clip.name : "none") + ", " + (audio.isPlaying ? "playing" : "not playing")
                 + ", pitch " + audio.pitch.ToString("F2") + ", one-shots [" + string.Join(", ", audio.oneShots.Select(c => c.name)) + "]";
@@ -198,9 +210,9 @@ public static class Program
     static void Channel(int channel)
     {
         BinderData.Motor motor = new BinderData.Motor(channel);
-        System.Console.WriteLine("motor channel " + channel + ": command " + motor.Command + ", mode " + motor.Mode + ", setpoint " + motor.SetPoint + ", brake " + motor.Brake);
+        Say("motor channel " + channel + ": command " + motor.Command + ", mode " + motor.Mode + ", setpoint " + motor.SetPoint + ", brake " + motor.Brake);
         BinderData.DistanceSensor sensor = new BinderData.DistanceSensor(channel);
-        System.Console.WriteLine("sensor channel " + channel + ": distance/brightness " + string.Join(" ", Enumerable.Range(0, BinderData.DistanceSensor.MaxIndex)
+        Say("sensor channel " + channel + ": distance/brightness " + string.Join(" ", Enumerable.Range(0, BinderData.DistanceSensor.MaxIndex)
             .Select(i => sensor.DistanceValue(i).Value + "/" + sensor.BrightnessValue(i).Value)));
         if (GameObject.Find("BrainCube") == null) return;
         foreach (RobotMotor robotMotor in Robot().FindComponentsInDescendents<RobotMotor>())
@@ -208,10 +220,10 @@ public static class Program
             RobotInfo.Device.Connection connection = RobotInfo.current.motors.First(m => m.name == robotMotor.name).connections
                 .FirstOrDefault(c => c.platform == PlatformInfo.current.id);
             if (connection == null || PlatformInfo.current.ports.First(p => p.name == connection.port).binderChannel != channel) continue;
-            System.Console.WriteLine(Describe(robotMotor) + " (" + robotMotor.name + ")");
+            Say(Describe(robotMotor) + " (" + robotMotor.name + ")");
             foreach (RobotJoint joint in robotMotor.drivenJoints)
             {
-                System.Console.WriteLine("  joint " + joint.name + ": velocity " + joint.Velocity.ToString("F1") + ", angle " + joint.Position.ToString("F1"));
+                Say("  joint " + joint.name + ": velocity " + joint.Velocity.ToString("F1") + ", angle " + joint.Position.ToString("F1"));
             }
         }
     }
