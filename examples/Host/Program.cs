@@ -10,7 +10,7 @@ using UnityEngine;
 public static class Program
 {
     const string Help = "commands: click N, type N TEXT, key Return|Space, wait SECONDS, axis NAME VALUE, move X Y Z [VX VY VZ], "
-        + "show NAME|robot[/CHILD..], emulator run|stop, motor CHANNEL COMMAND [MODE SETPOINT], brake CHANNEL MODE, channel N, platform NAME, level NAME, quit";
+        + "show NAME|robot[/CHILD..], emulator run|stop, motor CHANNEL COMMAND [MODE SETPOINT], brake CHANNEL MODE, channel N, platform NAME, level NAME, earn SLUG.., quit";
 
     static int logShown, urlsShown;
 
@@ -107,6 +107,7 @@ public static class Program
             break;
         case "channel": Channel(int.Parse(rest)); break;
         case "level": Application.LoadLevel(rest); break;
+        case "earn": Session.current.SendAchievements(words.Skip(1).Select(slug => new AchievementRef(slug)).ToArray()); break;
         case "platform": BinderData.PlatformType = System.Enum.Parse<TPlatformType>(rest, true); break;
         default: return "unknown command \"" + words[0] + "\"; " + Help;
         }
@@ -187,7 +188,7 @@ public static class Program
         case CheckpointTrigger checkpoint: return text + ": checkpoint " + checkpoint.checkPointIndex + (AtlantisPathLogic.GetCheckPointPassed(checkpoint.checkPointIndex) ? " passed" : " not passed");
         case AudioSource audio:
             return text + ": clip " + (audio.clip != null ? audio.clip.name : "none") + ", " + (audio.isPlaying ? "playing" : "not playing")
-                + ", pitch " + audio.pitch.ToString("F2") + ", one-shots [" + string.Join(", ", audio.oneShots.Select(c => c.name)) + "]";
+                + ", pitch " + audio.pitch.ToString("F2") + ", volume " + audio.volume.ToString("F2") + ", one-shots [" + string.Join(", ", audio.oneShots.Select(c => c.name)) + "]";
         case HingeJoint hinge:
             return text + ": axis " + hinge.axis + ", velocity " + hinge.velocity.ToString("F1") + ", angle " + hinge.angle.ToString("F1")
                 + ", motor " + hinge.motor.targetVelocity.ToString("F1") + " at force " + hinge.motor.force.ToString("F3");
