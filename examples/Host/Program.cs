@@ -10,7 +10,7 @@ using UnityEngine;
 public static class Program
 {
     const string Help = "commands: click N, type N TEXT, key Return|Space, wait SECONDS, axis NAME VALUE, move X Y Z [VX VY VZ], "
-        + "show NAME|robot[/CHILD..], emulator run|stop, motor CHANNEL COMMAND [MODE SETPOINT], brake CHANNEL MODE, channel N, platform NAME, level NAME, earn SLUG.., quit";
+        + "show NAME|robot[/CHILD..], emulator run|stop, motor CHANNEL COMMAND [MODE SETPOINT], brake CHANNEL MODE, encoder CHANNEL POSITION, channel N, platform NAME, level NAME, earn SLUG.., quit";
 
     static int logShown, urlsShown;
 
@@ -101,6 +101,11 @@ public static class Program
             motor.Mode = words.Length > 3 ? System.Enum.Parse<TBinderMotorMode>(words[3], true) : TBinderMotorMode.Power;
             if (words.Length > 4) motor.SetPoint = int.Parse(words[4]);
             motor.Command = int.Parse(words[2]);
+            break;
+        case "encoder":
+            BinderData.Motor encoded = new BinderData.Motor(int.Parse(words[1]));
+            if (encoded.EncoderChannel < 0) encoded.EncoderChannel = encoded.ChannelIndex;
+            encoded.Encoder.Position.Value = float.Parse(words[2]);
             break;
         case "brake":
             new BinderData.Motor(int.Parse(words[1])).Brake = System.Enum.Parse<TMotorBrakeModes>(words[2].StartsWith("motor") ? words[2] : "motor" + words[2], true);
@@ -211,7 +216,8 @@ public static class Program
     static void Channel(int channel)
     {
         BinderData.Motor motor = new BinderData.Motor(channel);
-        Say("motor channel " + channel + ": command " + motor.Command + ", mode " + motor.Mode + ", setpoint " + motor.SetPoint + ", brake " + motor.Brake);
+        Say("motor channel " + channel + ": command " + motor.Command + ", mode " + motor.Mode + ", setpoint " + motor.SetPoint + ", brake " + motor.Brake
+            + (motor.Encoder != null ? ", encoder " + motor.EncoderChannel + " at " + motor.Encoder.Position.Value : ""));
         BinderData.DistanceSensor sensor = new BinderData.DistanceSensor(channel);
         Say("sensor channel " + channel + ": distance/brightness " + string.Join(" ", Enumerable.Range(0, BinderData.DistanceSensor.MaxIndex)
             .Select(i => sensor.DistanceValue(i).Value + "/" + sensor.BrightnessValue(i).Value)));

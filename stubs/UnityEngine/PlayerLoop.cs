@@ -109,7 +109,7 @@ public static class PlayerLoop
     }
 
     /// <summary>Tests: destroys every scene object (persistent ones too; prefab assets stay), sets time to 0,
-    /// clears pending loads, destroys, invokes, coroutines, input axes and GUI state; PlayerPrefs are read anew.</summary>
+    /// clears pending loads, destroys, invokes, coroutines, input axes and GUI state; PlayerPrefs are read anew, the quality level is the default.</summary>
     public static void Reset()
     {
         foreach (GameObject g in gameObjects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
@@ -121,6 +121,7 @@ public static class PlayerLoop
         Application.loadedLevelName = "";
         Input.axes.Clear();
         PlayerPrefs.values = null;
+        QualitySettings.SetQualityLevel(3);
         GUIPass.Reset();
     }
 

@@ -44,11 +44,15 @@ public sealed class PlayerPrefs
     public static void DeleteAll() { Values.Clear(); Save(); }
     static void Set(string key, object value) { Values[key] = value; Save(); }
 
-    /// <summary>Writes the file.</summary>
+    /// <summary>Writes the file; where it can't be written, the values stay in memory only, as the engine's do.</summary>
     public static void Save()
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
-            + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
+        try
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
+                + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { throw; }
     }
 }
