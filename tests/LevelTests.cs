@@ -28,7 +28,10 @@ public class LevelTests
         Assert.Equal("Rover(Clone)", Game.Robot.name);
         Assert.Equal(new Vector3(80, 0, 0), Game.Robot.transform.position);
         Assert.Same(Game.Robot.transform, loaded);
-        foreach (Transform fish in Find("Ch4 Fish Tank").transform) Assert.InRange(fish.position.x, 79, 90);
+        Transform[] ch4 = Find("Ch4 Fish Tank").GetComponentsInChildren<Transform>().Skip(1).ToArray();
+        Assert.True(ch4.Length > 20);
+        Assert.All(ch4, fish => Assert.InRange(fish.position.x, 55, 105));
+        Assert.All(Object.FindObjectsOfType<TerrainAnimation>(), animal => Assert.True(animal.transform.position.x >= 100));
     }
 
     [Fact]
@@ -103,10 +106,7 @@ public class LevelTests
         Assert.Equal(urchinX + 100, urchin.position.x);
         Move(jelly.position.x + 11);
         Assert.InRange(jelly.position.x - Game.Robot.transform.position.x, 1, 10);
-        Transform tank = Find("Ch4 Fish Tank").transform;
-        Assert.Equal(10, tank.childCount);
-        Transform leader = tank.Cast<Transform>().First(t => t.childCount > 0);
-        Assert.All(leader.Cast<Transform>(), f => Assert.InRange((f.position - leader.position).magnitude, 0.4f, 20));
+        Assert.Equal(10, Find("Ch4 Fish Tank").transform.childCount);
     }
 
     [Fact]

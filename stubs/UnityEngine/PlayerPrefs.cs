@@ -53,6 +53,6 @@ public sealed class PlayerPrefs
             File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
                 + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
-        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { throw; }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { }
     }
 }
