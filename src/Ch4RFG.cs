@@ -168,7 +168,7 @@ public class Ch4RFG : MonoBehaviour
          GameObject aFish = Instantiate(school) as GameObject; 
          aFish.transform.parent = spawnFish.transform;
 			aFish.transform.rotation = Quaternion.identity;
-			aFish.transform.position = new Vector3(i*1, UnityEngine.Random.Range(-5f, 5f),0);
+			aFish.transform.localPosition = new Vector3(i*1, UnityEngine.Random.Range(-5f, 5f),0);
 		}
 	}
 	
@@ -192,7 +192,7 @@ public class Ch4RFG : MonoBehaviour
          aFish.transform.parent = spawnFish.transform;
 			aFish.transform.rotation = Quaternion.identity;
 			// Half-unit spacing along x: 35 followers span x from 0.5 to 17.5 beside the leader.
-			aFish.transform.position = new Vector3(i*0.5f, UnityEngine.Random.Range(-5f, 5f),0);
+			aFish.transform.localPosition = new Vector3(i*0.5f, UnityEngine.Random.Range(-5f, 5f),0);
 		}
 	}
 	

@@ -41,7 +41,7 @@ public class CS2NTests : IDisposable
     static void OpenTab()
     {
         Game.Click("CS2N");
-        Game.Until(() => Field.enabled);
+        Game.Until(() => Game.Control("CS2N").value == "on" && Field.enabled);
     }
 
     static void Enter(string password)
@@ -70,7 +70,7 @@ public class CS2NTests : IDisposable
         Enter("wrong");
         Game.Until(() => Shows("Could not log into CS2N.\nCheck your username and password"));
         Enter("secret1");
-        Game.Until(() => Shows("LOG OUT"));
+        Game.Until(() => Shows("LOG OUT") && Shows("DOWNLOAD NOW"));
         Assert.False(Shows("CS2N"));
         Game.Click("BADGES");
         Game.Control("Ada Lovelace's Badges: ");
