@@ -8,8 +8,6 @@ namespace UnityEngine;
 /// <summary>Engine time, advanced by PlayerLoop.Frame.</summary>
 public static class Time
 {
-    /// <summary>Seconds since the start (the fixed time inside a fixed step).</summary>
-    public static float time => (float)(PlayerLoop.inFixedStep ? PlayerLoop.fixedTime : PlayerLoop.time);
     /// <summary>1/frameRate, or fixedDeltaTime inside a fixed step.</summary>
     public static float deltaTime => PlayerLoop.inFixedStep ? fixedDeltaTime : 1f / PlayerLoop.frameRate;
     public static float fixedDeltaTime => 0.02f;
@@ -31,7 +29,7 @@ public partial class Application
     /// <summary>The last level loaded.</summary>
     public static string loadedLevelName { get; internal set; } = "";
     /// <summary>Every address OpenURL was given.</summary>
-    public static List<string> openedURLs = new List<string>();
+    public static List<string> openedURLs = new();
 
     /// <summary>Prints the address and notes it in openedURLs.</summary>
     public static void OpenURL(string url)
@@ -47,7 +45,7 @@ public partial class Application
 /// <summary>Logging to the console; each line is also kept in log.</summary>
 public static partial class Debug
 {
-    public static List<string> log = new List<string>();
+    public static List<string> log = new();
     public static void Log(object message) => Write(message, "");
     public static void LogWarning(object message) => Write(message, "Warning: ");
     public static void LogError(object message) => Write(message, "Error: ");
@@ -63,7 +61,7 @@ public static partial class Debug
 /// <summary>Input axes, as the host sets them (0 when never set).</summary>
 public static partial class Input
 {
-    internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+    internal static readonly Dictionary<string, float> axes = new();
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
     public static void SetAxis(string name, float value) => axes[name] = value;
 }
@@ -74,5 +72,5 @@ public sealed class QualitySettings
     static int level = 3;
     public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
     public static int GetQualityLevel() => level;
-    public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Mathf.Clamp(index, 0, names.Length - 1);
+    public static void SetQualityLevel(int index) => level = Mathf.Clamp(index, 0, names.Length - 1);
 }

@@ -16,7 +16,7 @@ public class AudioSource : Behaviour
     public AudioClip clip;
     public float volume = 1, pitch = 1;
     /// <summary>Clips played by PlayOneShot.</summary>
-    public List<AudioClip> oneShots = new List<AudioClip>();
+    public List<AudioClip> oneShots = new();
     bool playing;
     double startedAt;
 
@@ -24,7 +24,7 @@ public class AudioSource : Behaviour
     public void Play() { playing = true; startedAt = PlayerLoop.time; }
     public void Stop() => playing = false;
     public void Pause() => playing = false;
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1) => oneShots.Add(clip);
+    public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
 
     /// <summary>A scene object "One shot audio" playing the clip at position, destroyed after the clip's length.</summary>
     public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)

@@ -1,39 +1,35 @@
 // Part of the engine's plain stand-in: UnityEngine.Bounds.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>An axis-aligned box: centre and extents (half the size).</summary>
+public struct Bounds
 {
-    /// <summary>An axis-aligned box: centre and extents (half the size).</summary>
-    public struct Bounds
+    public Vector3 center, extents;
+
+    /// <summary>Makes a box of the given centre and full size.</summary>
+    public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+
+    /// <summary>Full size; lowest and highest corners.</summary>
+    public Vector3 size { get => extents * 2; set => extents = value * 0.5f; }
+    public Vector3 min => center - extents;
+    public Vector3 max => center + extents;
+
+    /// <summary>Grows the box to hold the point, or the other box.</summary>
+    public void Encapsulate(Vector3 point)
     {
-        public Vector3 center, extents;
-
-        /// <summary>Makes a box of the given centre and full size.</summary>
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-        /// <summary>Full size; lowest and highest corners.</summary>
-        public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-
-        /// <summary>Grows the box to hold the point, or the other box.</summary>
-        public void Encapsulate(Vector3 point)
-        {
-            Vector3 lo = Vector3.Min(min, point), hi = Vector3.Max(max, point);
-            center = (lo + hi) * 0.5f;
-            extents = (hi - lo) * 0.5f;
-        }
-        public void Encapsulate(Bounds other) { Encapsulate(other.min); Encapsulate(other.max); }
-
-        /// <summary>Whether the boxes overlap (touching counts).</summary>
-        public bool Intersects(Bounds other)
-        {
-            Vector3 a = min, b = max, c = other.min, d = other.max;
-            return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-        }
-
-        /// <summary>Whether the point is inside the box.</summary>
-        public bool Contains(Vector3 point) { return Intersects(new Bounds(point, Vector3.zero)); }
-
-        /// <summary>As the engine prints it: "Center: (...), Extents: (...)".</summary>
-        public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
+        Vector3 lo = Vector3.Min(min, point), hi = Vector3.Max(max, point);
+        center = (lo + hi) * 0.5f;
+        extents = (hi - lo) * 0.5f;
     }
+    public void Encapsulate(Bounds other) { Encapsulate(other.min); Encapsulate(other.max); }
+
+    /// <summary>Whether the boxes overlap (touching counts).</summary>
+    public bool Intersects(Bounds other)
+    {
+        Vector3 a = min, b = max, c = other.min, d = other.max;
+        return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+    }
+
+    /// <summary>As the engine prints it: "Center: (...), Extents: (...)".</summary>
+    public override string ToString() => "Center: " + center + ", Extents: " + extents;
 }

@@ -1,112 +1,101 @@
 // Part of the engine's plain stand-in: UnityEngine.Collider and its box, sphere and capsule shapes.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>A shape that touches others (see Physics.Simulate) and is hit by rays.</summary>
+public abstract class Collider : Component
 {
-    /// <summary>A shape that touches others (see Physics.Simulate) and is hit by rays.</summary>
-    public abstract class Collider : Component
+    /// <summary>Whether it only reports overlaps (OnTriggerEnter) and is not hit by rays.</summary>
+    public bool isTrigger;
+
+    /// <summary>The world axis-aligned box around the collider.</summary>
+    public abstract Bounds bounds { get; }
+
+    /// <summary>The nearest Rigidbody on this object or a parent, or null.</summary>
+    public Rigidbody attachedRigidbody
     {
-        /// <summary>Whether it only reports overlaps (OnTriggerEnter) and is not hit by rays.</summary>
-        public bool isTrigger;
-
-        /// <summary>The world axis-aligned box around the collider.</summary>
-        public abstract Bounds bounds { get; }
-
-        /// <summary>The nearest Rigidbody on this object or a parent, or null.</summary>
-        public Rigidbody attachedRigidbody
+        get
         {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                    if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
-                return null;
-            }
-        }
-
-        /// <summary>Distance and normal where a ray (unit direction) from outside enters; false on a miss.</summary>
-        internal virtual bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
-        {
-            distance = 0;
-            normal = Vector3.zero;
-            return false;
-        }
-
-        /// <summary>The world box around the local box of the given centre and half size.</summary>
-        internal Bounds WorldBox(Vector3 center, Vector3 half)
-        {
-            Bounds box = new Bounds(transform.TransformPoint(center), Vector3.zero);
-            for (int i = 0; i < 8; i++)
-                box.Encapsulate(transform.TransformPoint(center + Vector3.Scale(half,
-                    new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-            return box;
+            for (Transform t = transform; t != null; t = t.parent)
+                if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+            return null;
         }
     }
 
-    /// <summary>A box collider: centre and full size in local space.</summary>
-    public class BoxCollider : Collider
+    /// <summary>Distance where a ray (unit direction) from outside enters; false on a miss.</summary>
+    internal virtual bool Cast(Vector3 origin, Vector3 direction, out float distance)
     {
-        public Vector3 center, size = Vector3.one;
-
-        /// <summary>The world box around the rotated, scaled box.</summary>
-        public override Bounds bounds { get { return WorldBox(center, size * 0.5f); } }
-
-        internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
-        {
-            // Slabs in local space, where the box is axis-aligned; t is the world distance.
-            Vector3 o = transform.InverseTransformPoint(origin), d = transform.InverseTransformPoint(origin + direction) - o;
-            Vector3 lo = center - size * 0.5f, hi = center + size * 0.5f, face = Vector3.zero;
-            float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
-            for (int i = 0; i < 3; i++)
-            {
-                if (Mathf.Abs(d[i]) < 1E-09f) { if (o[i] < lo[i] || o[i] > hi[i]) exit = -1; continue; }
-                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
-                if (Mathf.Min(t1, t2) > enter)
-                {
-                    enter = Mathf.Min(t1, t2);
-                    face = new Vector3(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0) * -Mathf.Sign(d[i]);
-                }
-                exit = Mathf.Min(exit, Mathf.Max(t1, t2));
-            }
-            distance = enter;
-            normal = transform.TransformDirection(face);
-            return enter >= 0 && enter <= exit;
-        }
+        distance = 0;
+        return false;
     }
 
-    /// <summary>A sphere collider: local centre and radius (scaled by the largest world scale).</summary>
-    public class SphereCollider : Collider
+    /// <summary>The world box around the local box of the given centre and half size.</summary>
+    internal Bounds WorldBox(Vector3 center, Vector3 half)
     {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        float worldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
-
-        /// <summary>The world box around the sphere.</summary>
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2 * worldRadius); } }
-
-        internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
-        {
-            Vector3 c = transform.TransformPoint(center), oc = origin - c;
-            float r = worldRadius, b = Vector3.Dot(oc, direction), disc = b * b - oc.sqrMagnitude + r * r;
-            distance = -b - Mathf.Sqrt(Mathf.Max(disc, 0));
-            normal = (origin + direction * distance - c).normalized;
-            return oc.sqrMagnitude > r * r && disc >= 0 && distance >= 0;
-        }
+        Bounds box = new Bounds(transform.TransformPoint(center), Vector3.zero);
+        for (int i = 0; i < 8; i++)
+            box.Encapsulate(transform.TransformPoint(center + Vector3.Scale(half,
+                new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+        return box;
     }
+}
 
-    /// <summary>A capsule collider: local centre, radius, full height, axis (0 x, 1 y, 2 z). Rays do not hit it.</summary>
-    public class CapsuleCollider : Collider
+/// <summary>A box collider: centre and full size in local space.</summary>
+public class BoxCollider : Collider
+{
+    public Vector3 center, size = Vector3.one;
+
+    public override Bounds bounds => WorldBox(center, size * 0.5f);
+
+    internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
     {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2;
-        public int direction = 1;
-
-        /// <summary>The world box around the capsule's local box.</summary>
-        public override Bounds bounds
+        // Slabs in local space, where the box is axis-aligned; t is the world distance.
+        Vector3 o = transform.InverseTransformPoint(origin), d = transform.InverseTransformPoint(origin + direction) - o;
+        Vector3 lo = center - size * 0.5f, hi = center + size * 0.5f;
+        float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+        for (int i = 0; i < 3; i++)
         {
-            get
-            {
-                float h = Mathf.Max(height / 2, radius);
-                return WorldBox(center, new Vector3(direction == 0 ? h : radius, direction == 1 ? h : radius, direction == 2 ? h : radius));
-            }
+            if (Mathf.Abs(d[i]) < 1E-09f) { if (o[i] < lo[i] || o[i] > hi[i]) exit = -1; continue; }
+            float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+            if (Mathf.Min(t1, t2) > enter) enter = Mathf.Min(t1, t2);
+            exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+        }
+        distance = enter;
+        return enter >= 0 && enter <= exit;
+    }
+}
+
+/// <summary>A sphere collider: local centre and radius (scaled by the largest world scale).</summary>
+public class SphereCollider : Collider
+{
+    public Vector3 center;
+    public float radius = 0.5f;
+
+    float worldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
+
+    public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * 2 * worldRadius);
+
+    internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
+    {
+        Vector3 oc = origin - transform.TransformPoint(center);
+        float r = worldRadius, b = Vector3.Dot(oc, direction), disc = b * b - oc.sqrMagnitude + r * r;
+        distance = -b - Mathf.Sqrt(Mathf.Max(disc, 0));
+        return oc.sqrMagnitude > r * r && disc >= 0 && distance >= 0;
+    }
+}
+
+/// <summary>A capsule collider: local centre, radius, full height, axis (0 x, 1 y, 2 z). Rays do not hit it.</summary>
+public class CapsuleCollider : Collider
+{
+    public Vector3 center;
+    public float radius = 0.5f, height = 2;
+    public int direction = 1;
+
+    public override Bounds bounds
+    {
+        get
+        {
+            float h = Mathf.Max(height / 2, radius);
+            return WorldBox(center, new Vector3(direction == 0 ? h : radius, direction == 1 ? h : radius, direction == 2 ? h : radius));
         }
     }
 }

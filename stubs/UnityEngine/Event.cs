@@ -1,22 +1,18 @@
 // Part of the engine's plain stand-in: the GUI event (Event, EventType, KeyCode).
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>The GUI event being handled; a key press from GUIPass.Key, else a Repaint.</summary>
+public class Event
 {
-    /// <summary>The GUI event being handled; a key press from GUIPass.Key, else a Repaint.</summary>
-    public class Event
-    {
-        /// <summary>The event of the current OnGUI pass.</summary>
-        public static Event current { get; set; } = new Event();
-
-        /// <summary>The kind of event.</summary>
-        public EventType type { get; set; } = EventType.Repaint;
-
-        /// <summary>The key of a key event, else KeyCode.None.</summary>
-        public KeyCode keyCode { get; set; }
-    }
-
-    /// <summary>Kinds of GUI events (the engine's values).</summary>
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Used = 12 }
-
-    /// <summary>Key codes (the engine's values).</summary>
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, KeypadEnter = 271 }
+    /// <summary>The event of the current OnGUI pass.</summary>
+    public static Event current { get; set; } = new Event();
+    public EventType type { get; set; } = EventType.Repaint;
+    /// <summary>The key of a key event, else KeyCode.None.</summary>
+    public KeyCode keyCode { get; set; }
 }
+
+/// <summary>Kinds of GUI events (the engine's values).</summary>
+public enum EventType { KeyDown = 4, KeyUp = 5, Repaint = 7 }
+
+/// <summary>Key codes (the engine's values).</summary>
+public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, KeypadEnter = 271 }

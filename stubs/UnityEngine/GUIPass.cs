@@ -1,100 +1,95 @@
 // Part of the engine's plain stand-in: the IMGUI-as-text recorder (stand-in only, no engine counterpart).
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>Records the controls each OnGUI pass draws; plays clicks, typing and keys into the next pass.</summary>
+public static class GUIPass
 {
-    /// <summary>Records the controls each OnGUI pass draws; plays clicks, typing and keys into the next pass.</summary>
-    public static class GUIPass
+    /// <summary>A control drawn during a pass: kind ("Button", "Toggle", "Label", "TextField", "PasswordField", "Box"), text (a texture's
+    /// name for a texture), value (toggle "on"/"off", a field's text, password masked, else null), enabled (GUI.enabled when drawn).</summary>
+    public class Control
     {
-        /// <summary>A control drawn during a pass: kind ("Button", "Toggle", "Label", "TextField", "PasswordField",
-        /// "Box"), text (a texture's name for a texture), value (toggle "on"/"off", a field's text, password
-        /// masked, else null), enabled (GUI.enabled when drawn).</summary>
-        public class Control
-        {
-            public string kind, text, value;
-            public bool enabled;
+        public string kind, text, value;
+        public bool enabled;
 
-            /// <summary>One line for the host to print.</summary>
-            public override string ToString() =>
-                kind + " \"" + text + "\"" + (value != null ? " [" + value + "]" : "") + (enabled ? "" : " (disabled)");
-        }
+        /// <summary>One line for the host to print.</summary>
+        public override string ToString() => kind + " \"" + text + "\"" + (value != null ? " [" + value + "]" : "") + (enabled ? "" : " (disabled)");
+    }
 
-        /// <summary>The controls of the last complete pass, in draw order (index = N).</summary>
-        public static List<Control> controls = new List<Control>();
+    /// <summary>The controls of the last complete pass, in draw order (index = N).</summary>
+    public static List<Control> controls = new();
 
-        static List<Control> drawing = new List<Control>();
-        static List<int> clicks = new List<int>(), passClicks = new List<int>();
-        static Dictionary<int, string> typed = new Dictionary<int, string>(), passTyped = new Dictionary<int, string>();
-        static KeyCode keyDown, keyUp;
-        internal static List<string> groups = new List<string>();
+    static List<Control> drawing = new();
+    static List<int> clicks = new(), passClicks = new();
+    static Dictionary<int, string> typed = new(), passTyped = new();
+    static KeyCode keyDown, keyUp;
+    internal static List<string> groups = new();
 
-        /// <summary>Next pass: Button n returns true, Toggle n returns !value (if enabled).</summary>
-        public static void Click(int n) => clicks.Add(n);
+    /// <summary>Next pass: Button n returns true, Toggle n returns !value (if enabled).</summary>
+    public static void Click(int n) => clicks.Add(n);
 
-        /// <summary>Next pass: TextField/PasswordField n returns text (if enabled).</summary>
-        public static void Type(int n, string text) => typed[n] = text;
+    /// <summary>Next pass: TextField/PasswordField n returns text (if enabled).</summary>
+    public static void Type(int n, string text) => typed[n] = text;
 
-        /// <summary>Next pass Event.current is KeyDown key, the pass after KeyUp key.</summary>
-        public static void Key(KeyCode key) => keyDown = key;
+    /// <summary>Next pass Event.current is KeyDown key, the pass after KeyUp key.</summary>
+    public static void Key(KeyCode key) => keyDown = key;
 
-        /// <summary>Starts an OnGUI pass with the pending clicks, typing and key (a key still down goes up first).</summary>
-        public static void BeginPass()
-        {
-            drawing = new List<Control>();
-            passClicks = clicks; clicks = new List<int>();
-            passTyped = typed; typed = new Dictionary<int, string>();
-            if (keyUp != KeyCode.None) { Event.current = new Event { type = EventType.KeyUp, keyCode = keyUp }; keyUp = KeyCode.None; }
-            else if (keyDown != KeyCode.None) { Event.current = new Event { type = EventType.KeyDown, keyCode = keyDown }; keyUp = keyDown; keyDown = KeyCode.None; }
-        }
+    /// <summary>Starts an OnGUI pass with the pending clicks, typing and key (a key still down goes up first).</summary>
+    public static void BeginPass()
+    {
+        drawing = new List<Control>();
+        passClicks = clicks; clicks = new List<int>();
+        passTyped = typed; typed = new Dictionary<int, string>();
+        if (keyUp != KeyCode.None) { Event.current = new Event { type = EventType.KeyUp, keyCode = keyUp }; keyUp = KeyCode.None; }
+        else if (keyDown != KeyCode.None) { Event.current = new Event { type = EventType.KeyDown, keyCode = keyDown }; keyUp = keyDown; keyDown = KeyCode.None; }
+    }
 
-        /// <summary>Before each behaviour's OnGUI: GUI.enabled true, depth 0, no open groups.</summary>
-        public static void BeginBehaviour()
-        {
-            GUI.enabled = true;
-            GUI.depth = 0;
-            groups.Clear();
-        }
+    /// <summary>Before each behaviour's OnGUI: GUI.enabled true, depth 0, no open groups.</summary>
+    public static void BeginBehaviour()
+    {
+        GUI.enabled = true;
+        GUI.depth = 0;
+        groups.Clear();
+    }
 
-        /// <summary>Ends the pass: its controls become <see cref="controls"/>; its clicks, typing and key are used up.</summary>
-        public static void EndPass()
-        {
-            controls = drawing;
-            passClicks.Clear(); passTyped.Clear(); groups.Clear();
-            Event.current = new Event();
-        }
+    /// <summary>Ends the pass: its controls become <see cref="controls"/>; its clicks, typing and key are used up.</summary>
+    public static void EndPass()
+    {
+        controls = drawing;
+        passClicks.Clear(); passTyped.Clear(); groups.Clear();
+        Event.current = new Event();
+    }
 
-        /// <summary>Clears all GUI state (tests).</summary>
-        public static void Reset()
-        {
-            BeginPass(); EndPass(); BeginBehaviour();
-            clicks.Clear(); typed.Clear();
-            keyDown = keyUp = KeyCode.None;
-        }
+    /// <summary>Clears all GUI state (tests).</summary>
+    public static void Reset()
+    {
+        BeginPass(); EndPass(); BeginBehaviour();
+        clicks.Clear(); typed.Clear();
+        keyDown = keyUp = KeyCode.None;
+    }
 
-        internal static string Text(GUIContent content) =>
-            content == null ? "" : !string.IsNullOrEmpty(content.text) || content.image == null ? content.text ?? "" : Text(content.image);
+    internal static string Text(GUIContent content) => content?.text ?? "";
+    internal static string Text(Texture image) => image == null ? "" : image.name ?? "";
 
-        internal static string Text(Texture image) => image == null ? "" : image.name ?? "";
+    static Control Record(string kind, string text, string value)
+    {
+        Control control = new Control { kind = kind, text = text ?? "", value = value, enabled = GUI.enabled };
+        drawing.Add(control);
+        return control;
+    }
 
-        static Control Record(string kind, string text, string value)
-        {
-            Control control = new Control { kind = kind, text = text ?? "", value = value, enabled = GUI.enabled };
-            drawing.Add(control);
-            return control;
-        }
+    internal static void Draw(string kind, string text) => Record(kind, text, null);
 
-        internal static void Draw(string kind, string text) => Record(kind, text, null);
+    internal static bool Button(string text) => Record("Button", text, null).enabled && passClicks.Contains(drawing.Count - 1);
 
-        internal static bool Button(string text) => Record("Button", text, null).enabled && passClicks.Contains(drawing.Count - 1);
+    internal static bool Toggle(bool value, string text) =>
+        Record("Toggle", text, value ? "on" : "off").enabled && passClicks.Contains(drawing.Count - 1) ? !value : value;
 
-        internal static bool Toggle(bool value, string text) =>
-            Record("Toggle", text, value ? "on" : "off").enabled && passClicks.Contains(drawing.Count - 1) ? !value : value;
-
-        internal static string Field(string text, char? mask)
-        {
-            text = text ?? "";
-            Control control = Record(mask == null ? "TextField" : "PasswordField", "", mask == null ? text : new string(mask.Value, text.Length));
-            return control.enabled && passTyped.TryGetValue(drawing.Count - 1, out string typedText) ? typedText : text;
-        }
+    internal static string Field(string text, char? mask)
+    {
+        text ??= "";
+        Control control = Record(mask == null ? "TextField" : "PasswordField", "", mask == null ? text : new string(mask.Value, text.Length));
+        return control.enabled && passTyped.TryGetValue(drawing.Count - 1, out string typedText) ? typedText : text;
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine;
 /// <summary>A script. Its messages (Awake, Start, Update, OnGUI ...) are found by name, public or not, also on base classes.</summary>
 public class MonoBehaviour : Behaviour
 {
-    static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+    static readonly Dictionary<(Type, string), MethodInfo> methods = new();
     internal bool awoken, ready, started, isOn;
 
     /// <summary>Awake done, not destroyed, enabled, and its object active.</summary>
@@ -33,8 +33,7 @@ public class MonoBehaviour : Behaviour
         return methods[(GetType(), name)] = m;
     }
 
-    /// <summary>Calls the message if the script has it; an exception is logged (as the engine does) and an
-    /// IEnumerator result runs as a coroutine.</summary>
+    /// <summary>Calls the message if the script has it; an exception is logged (as the engine does) and an IEnumerator result runs as a coroutine.</summary>
     internal void Call(string name, object arg = null)
     {
         MethodInfo m = Method(name);
@@ -53,18 +52,14 @@ public class MonoBehaviour : Behaviour
         c.Step();
         return c;
     }
-    public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in PlayerLoop.coroutines) if (c.owner == this && c.routine == routine) c.done = true; }
-    public void StopAllCoroutines() { foreach (Coroutine c in PlayerLoop.coroutines) if (c.owner == this) c.done = true; }
 
-    /// <summary>Calls the method after time seconds (then every repeatRate seconds).</summary>
-    public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
+    /// <summary>Calls the method after time seconds, then every repeatRate seconds.</summary>
     public void InvokeRepeating(string methodName, float time, float repeatRate) =>
         PlayerLoop.invokes.Add(new PlayerLoop.Invocation { owner = this, name = methodName, at = PlayerLoop.time + time, repeat = repeatRate });
     public bool IsInvoking(string methodName) => PlayerLoop.invokes.Any(i => !i.cancelled && i.owner == this && i.name == methodName);
-    public void CancelInvoke() => CancelInvoke(null);
     public void CancelInvoke(string methodName)
     {
-        foreach (PlayerLoop.Invocation i in PlayerLoop.invokes) if (i.owner == this && (methodName == null || i.name == methodName)) i.cancelled = true;
+        foreach (PlayerLoop.Invocation i in PlayerLoop.invokes) if (i.owner == this && i.name == methodName) i.cancelled = true;
     }
 }
 

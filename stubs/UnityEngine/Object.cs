@@ -13,10 +13,9 @@ public class Object
     internal bool destroyed;
 
     /// <summary>The object's name (a component's is its GameObject's).</summary>
-    public virtual string name { get { return objectName; } set { objectName = value; } }
+    public virtual string name { get => objectName; set => objectName = value; }
     /// <summary>Editor visibility (no effect here).</summary>
     public HideFlags hideFlags;
-    public int GetInstanceID() => id;
 
     static bool IsNull(Object o) => (object)o == null || o.destroyed;
     /// <summary>False for null and destroyed objects; a destroyed object equals null.</summary>
@@ -33,7 +32,6 @@ public class Object
 
     /// <summary>Destroys the object at the end of the frame (t seconds on), with OnDestroy.</summary>
     public static void Destroy(Object obj, float t = 0) { if (obj) PlayerLoop.destroys.Add((obj, PlayerLoop.time + t)); }
-    public static void DestroyImmediate(Object obj) { if (obj) PlayerLoop.DestroyNow(obj); }
 
     /// <summary>Keeps the object's root GameObject through level loads.</summary>
     public static void DontDestroyOnLoad(Object target)
@@ -43,23 +41,18 @@ public class Object
     }
 
     /// <summary>Scene objects (active, not assets, not destroyed) of the type.</summary>
-    public static Object[] FindObjectsOfType(Type type) => PlayerLoop.SceneObjects(type).ToArray();
-    public static Object FindObjectOfType(Type type) => PlayerLoop.SceneObjects(type).FirstOrDefault();
     public static T[] FindObjectsOfType<T>() => PlayerLoop.SceneObjects(typeof(T)).OfType<T>().ToArray();
-    public static T FindObjectOfType<T>() => PlayerLoop.SceneObjects(typeof(T)).OfType<T>().FirstOrDefault();
 }
 
 /// <summary>Editor visibility flags.</summary>
-public enum HideFlags { None = 0, HideInHierarchy = 1 }
+public enum HideFlags { HideInHierarchy = 1 }
 
-/// <summary>AddComponent adds these component types first when missing.</summary>
+/// <summary>AddComponent adds this component type first when missing.</summary>
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    public Type m_Type0, m_Type1, m_Type2;
+    public Type m_Type0;
     public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 }
 
 /// <summary>The editor's menu entry for a script (no effect here).</summary>

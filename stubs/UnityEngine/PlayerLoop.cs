@@ -21,11 +21,11 @@ public static class PlayerLoop
     internal static bool inFixedStep;
     internal static int frameCount, deferDepth, assetDepth;
     internal static string pendingLevel;
-    internal static readonly List<GameObject> gameObjects = new List<GameObject>();
-    internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>(), pendingAwake = new List<MonoBehaviour>();
-    internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-    internal static readonly List<Invocation> invokes = new List<Invocation>();
-    internal static readonly List<(Object target, double due)> destroys = new List<(Object, double)>();
+    internal static readonly List<GameObject> gameObjects = new();
+    internal static readonly List<MonoBehaviour> behaviours = new(), pendingAwake = new();
+    internal static readonly List<Coroutine> coroutines = new();
+    internal static readonly List<Invocation> invokes = new();
+    internal static readonly List<(Object target, double due)> destroys = new();
 
     /// <summary>One frame of 1/frameRate s: Start, fixed steps (FixedUpdate, physics), Update, coroutines, invokes,
     /// LateUpdate, one OnGUI pass; then the Destroy()ed objects go and a pending level loads.</summary>
@@ -80,8 +80,8 @@ public static class PlayerLoop
         for (int n = (int)Math.Ceiling(seconds * frameRate - 1e-6); n > 0; n--) Frame();
     }
 
-    /// <summary>Destroys the scene objects not kept by DontDestroyOnLoad, then builds the named scene through
-    /// buildScene as Load does; sets Application.loadedLevelName and restarts timeSinceLevelLoad.</summary>
+    /// <summary>Destroys the scene objects not kept by DontDestroyOnLoad, then builds the named scene through buildScene as
+    /// Load does; sets Application.loadedLevelName and restarts timeSinceLevelLoad.</summary>
     public static void LoadLevelNow(string name)
     {
         foreach (GameObject g in gameObjects.ToArray()) if (g.transform.parent == null && !g.persistent) DestroyNow(g);
@@ -91,8 +91,8 @@ public static class PlayerLoop
         Load(() => buildScene(name));
     }
 
-    /// <summary>Runs build with Awake held back, then Awake (and OnEnable) for the new scripts in creation
-    /// order, as for a scene file's objects, whose fields are set before Awake.</summary>
+    /// <summary>Runs build with Awake held back, then Awake (and OnEnable) for the new scripts in creation order, as for a
+    /// scene file's objects, whose fields are set before Awake.</summary>
     public static void Load(Action build)
     {
         deferDepth++;
@@ -108,8 +108,8 @@ public static class PlayerLoop
         finally { assetDepth--; }
     }
 
-    /// <summary>Tests: destroys every scene object (persistent ones too; prefab assets stay), sets time to 0,
-    /// clears pending loads, destroys, invokes, coroutines, input axes and GUI state; PlayerPrefs are read anew, the quality level is the default.</summary>
+    /// <summary>Tests: destroys every scene object (persistent ones too; prefab assets stay), sets time to 0, clears pending
+    /// loads, destroys, invokes, coroutines, input axes and GUI state; PlayerPrefs are read anew, the quality level is the default.</summary>
     public static void Reset()
     {
         foreach (GameObject g in gameObjects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
@@ -178,12 +178,12 @@ public static class PlayerLoop
         if (b.awoken) b.Call("OnDestroy");
     }
 
-    /// <summary>Copies the original's hierarchy: components and their state, script fields (arrays and lists
-    /// anew), references inside the hierarchy pointing at the copies; Awake once all is copied.</summary>
+    /// <summary>Copies the original's hierarchy: components and their state, script fields (arrays and lists anew), references
+    /// inside the hierarchy pointing at the copies; Awake once all is copied.</summary>
     internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
     {
         GameObject source = original as GameObject ?? ((Component)original).gameObject;
-        Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+        Dictionary<Object, Object> map = new(ReferenceEqualityComparer.Instance);
         deferDepth++;
         try
         {
@@ -221,8 +221,8 @@ public static class PlayerLoop
         return g;
     }
 
-    /// <summary>Engine components: their value, string and Object fields; scripts: public or [SerializeField]
-    /// fields that are neither readonly nor delegates.</summary>
+    /// <summary>Engine components: their value, string and Object fields; scripts: public or [SerializeField] fields that are
+    /// neither readonly nor delegates.</summary>
     static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map)
     {
         for (Type type = source.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)

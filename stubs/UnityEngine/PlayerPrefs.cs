@@ -35,13 +35,8 @@ public sealed class PlayerPrefs
 
     public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
     public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
     public static void SetString(string key, string value) => Set(key, value ?? "");
     public static void SetInt(string key, int value) => Set(key, value);
-    public static void SetFloat(string key, float value) => Set(key, value);
-    public static bool HasKey(string key) => Values.ContainsKey(key);
-    public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-    public static void DeleteAll() { Values.Clear(); Save(); }
     static void Set(string key, object value) { Values[key] = value; Save(); }
 
     /// <summary>Writes the file; where it can't be written, the values stay in memory only, as the engine's do.</summary>
@@ -53,6 +48,6 @@ public sealed class PlayerPrefs
             File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
                 + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
-        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { throw; }
     }
 }

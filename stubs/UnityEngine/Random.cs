@@ -1,22 +1,21 @@
 // Part of the engine's plain stand-in: UnityEngine.Random.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>Random numbers; setting seed gives a repeatable sequence (tests).</summary>
+public static class Random
 {
-    /// <summary>Random numbers; setting seed gives a repeatable sequence (tests).</summary>
-    public static class Random
-    {
-        static System.Random generator = new System.Random();
-        static int currentSeed;
+    static System.Random generator = new();
+    static int currentSeed;
 
-        /// <summary>The seed; setting it restarts the sequence.</summary>
-        public static int seed { get { return currentSeed; } set { currentSeed = value; generator = new System.Random(value); } }
+    /// <summary>The seed; setting it restarts the sequence.</summary>
+    public static int seed { get => currentSeed; set { currentSeed = value; generator = new System.Random(value); } }
 
-        /// <summary>A number in [0, 1].</summary>
-        public static float value { get { return (float)generator.NextDouble(); } }
+    /// <summary>A number in [0, 1].</summary>
+    public static float value => (float)generator.NextDouble();
 
-        /// <summary>A number in [min, max].</summary>
-        public static float Range(float min, float max) { return min + value * (max - min); }
+    /// <summary>A number in [min, max].</summary>
+    public static float Range(float min, float max) => min + value * (max - min);
 
-        /// <summary>An integer in [min, max), max excluded; min when max is not above it.</summary>
-        public static int Range(int min, int max) { return max > min ? min + generator.Next(max - min) : min; }
-    }
+    /// <summary>An integer in [min, max), max excluded; min when max is not above it.</summary>
+    public static int Range(int min, int max) => max > min ? min + generator.Next(max - min) : min;
 }

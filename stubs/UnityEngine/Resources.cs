@@ -12,7 +12,7 @@ public static class Resources
 {
     /// <summary>The resource folder (default: the program's folder + "/Resources").</summary>
     public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
-    static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+    static readonly Dictionary<string, Object> assets = new();
 
     /// <summary>Makes asset loadable under path (the host's prefabs).</summary>
     public static void Register(string path, Object asset) => assets[path] = asset;
@@ -44,38 +44,29 @@ public class TextAsset : Object
     readonly byte[] data;
     internal TextAsset(byte[] data) { this.data = data; }
     public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-    public byte[] bytes => data;
 }
 
 /// <summary>An image.</summary>
 public class Texture : Object { }
 
 /// <summary>A blank image of a size.</summary>
-public class Texture2D : Texture
-{
-    public Texture2D(int width, int height) { }
-}
+public class Texture2D : Texture { public Texture2D(int width, int height) { } }
 
 /// <summary>A movie: it plays (isPlaying) for its duration in engine seconds from Play().</summary>
 public class MovieTexture : Texture
 {
     bool playing;
     double startedAt;
-    float playedBefore;
 
     public MovieTexture(string name, float duration) { this.name = name; this.duration = duration; }
     public float duration { get; }
-    float played => playedBefore + (playing ? (float)(PlayerLoop.time - startedAt) : 0);
-    public bool isPlaying => playing && played < duration;
+    public bool isPlaying => playing && (float)(PlayerLoop.time - startedAt) < duration;
 
-    /// <summary>Plays on from a pause, else from the start.</summary>
+    /// <summary>Plays from the start unless already playing.</summary>
     public void Play()
     {
         if (isPlaying) return;
-        playedBefore = played >= duration ? 0 : played;
         playing = true;
         startedAt = PlayerLoop.time;
     }
-    public void Pause() { playedBefore = played; playing = false; }
-    public void Stop() { playing = false; playedBefore = 0; }
 }

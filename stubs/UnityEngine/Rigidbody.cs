@@ -1,14 +1,11 @@
 // Part of the engine's plain stand-in: UnityEngine.Rigidbody.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>A body's physical values (mass kg, local centre of mass, velocity m/s, angular velocity rad/s); no gravity or
+/// dynamics move it, velocity feeds Collision.relativeVelocity.</summary>
+public class Rigidbody : Component
 {
-    /// <summary>
-    /// A body's physical values (mass kg, local centre of mass, velocity m/s, angular velocity rad/s).
-    /// Plain values: no gravity or dynamics move it; velocity feeds Collision.relativeVelocity.
-    /// </summary>
-    public class Rigidbody : Component
-    {
-        public float mass = 1;
-        public Vector3 centerOfMass, velocity, angularVelocity;
-        public bool isKinematic, freezeRotation, useGravity = true;
-    }
+    public float mass = 1;
+    public Vector3 centerOfMass, velocity, angularVelocity;
+    public bool isKinematic, freezeRotation, useGravity = true;
 }

@@ -9,7 +9,7 @@ namespace UnityEngine;
 public class Transform : Component, IEnumerable
 {
     internal Transform parentValue;
-    internal readonly List<Transform> children = new List<Transform>();
+    internal readonly List<Transform> children = new();
 
     /// <summary>Pose relative to the parent.</summary>
     public Vector3 localPosition { get; set; }
@@ -19,7 +19,7 @@ public class Transform : Component, IEnumerable
     /// <summary>The parent; setting it keeps the world pose.</summary>
     public Transform parent
     {
-        get { return parentValue; }
+        get => parentValue;
         set
         {
             Vector3 p = position, s = lossyScale;
@@ -36,20 +36,16 @@ public class Transform : Component, IEnumerable
     /// <summary>World pose.</summary>
     public Vector3 position
     {
-        get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
-        set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+        get => parentValue == null ? localPosition : parentValue.TransformPoint(localPosition);
+        set => localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value);
     }
     public Quaternion rotation
     {
-        get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
-        set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+        get => parentValue == null ? localRotation : parentValue.rotation * localRotation;
+        set => localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value;
     }
     public Vector3 lossyScale => parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale);
-    public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-    public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-    public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 up => rotation * Vector3.up;
-    public Vector3 right => rotation * Vector3.right;
+    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
     /// <summary>Turns by Euler angles about its own axes.</summary>
     public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
@@ -66,9 +62,8 @@ public class Transform : Component, IEnumerable
         return Divide(Quaternion.Inverse(localRotation) * (position - localPosition), localScale);
     }
 
-    /// <summary>Local direction to world (rotation only), and back.</summary>
+    /// <summary>Local direction to world (rotation only).</summary>
     public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-    public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
     static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
 
