@@ -1,8 +1,4 @@
 // Part of the engine's plain stand-in: UnityEngine.Time, Application, Debug, Input and QualitySettings.
-using System;
-using System.Collections.Generic;
-using System.IO;
-
 namespace UnityEngine;
 
 /// <summary>Engine time, advanced by PlayerLoop.Frame.</summary>
@@ -21,12 +17,10 @@ public partial class Application
     /// <summary>The data folder (default: the program's folder + "/Data").</summary>
     public static string dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
     /// <summary>Where saved data goes (default: env PERSISTENT_DATA_PATH, else local application data + "/GameData").</summary>
-    public static string persistentDataPath = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH"))
-        ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameData")
-        : Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+    public static string persistentDataPath = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") is { Length: > 0 } path
+        ? path : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameData");
     public static bool isPlaying => true;
     public static int targetFrameRate = -1;
-    /// <summary>The last level loaded.</summary>
     public static string loadedLevelName { get; internal set; } = "";
     /// <summary>Every address OpenURL was given.</summary>
     public static List<string> openedURLs = new();

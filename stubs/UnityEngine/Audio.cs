@@ -1,6 +1,4 @@
 // Part of the engine's plain stand-in: UnityEngine.AudioSource, AudioClip, AudioListener, Light, GUITexture and Gizmos.
-using System.Collections.Generic;
-
 namespace UnityEngine;
 
 /// <summary>A sound of a length in seconds.</summary>
@@ -15,7 +13,6 @@ public class AudioSource : Behaviour
 {
     public AudioClip clip;
     public float volume = 1, pitch = 1;
-    /// <summary>Clips played by PlayOneShot.</summary>
     public List<AudioClip> oneShots = new();
     bool playing;
     double startedAt;

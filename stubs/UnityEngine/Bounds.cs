@@ -9,7 +9,6 @@ public struct Bounds
     /// <summary>Makes a box of the given centre and full size.</summary>
     public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-    /// <summary>Full size; lowest and highest corners.</summary>
     public Vector3 size { get => extents * 2; set => extents = value * 0.5f; }
     public Vector3 min => center - extents;
     public Vector3 max => center + extents;
@@ -30,6 +29,5 @@ public struct Bounds
         return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
     }
 
-    /// <summary>As the engine prints it: "Center: (...), Extents: (...)".</summary>
     public override string ToString() => "Center: " + center + ", Extents: " + extents;
 }

@@ -7,7 +7,6 @@ public abstract class Collider : Component
     /// <summary>Whether it only reports overlaps (OnTriggerEnter) and is not hit by rays.</summary>
     public bool isTrigger;
 
-    /// <summary>The world axis-aligned box around the collider.</summary>
     public abstract Bounds bounds { get; }
 
     /// <summary>The nearest Rigidbody on this object or a parent, or null.</summary>
@@ -21,14 +20,13 @@ public abstract class Collider : Component
         }
     }
 
-    /// <summary>Distance where a ray (unit direction) from outside enters; false on a miss.</summary>
+    // Distance where a ray (unit direction) from outside enters; false on a miss.
     internal virtual bool Cast(Vector3 origin, Vector3 direction, out float distance)
     {
         distance = 0;
         return false;
     }
 
-    /// <summary>The world box around the local box of the given centre and half size.</summary>
     internal Bounds WorldBox(Vector3 center, Vector3 half)
     {
         Bounds box = new Bounds(transform.TransformPoint(center), Vector3.zero);

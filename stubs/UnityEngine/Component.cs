@@ -7,13 +7,11 @@ public class Component : Object
     internal GameObject gameObjectValue;
     public GameObject gameObject => gameObjectValue;
     public Transform transform => gameObjectValue.transform;
-    /// <summary>The GameObject's name.</summary>
     public override string name { get => gameObjectValue.name; set => gameObjectValue.name = value; }
 
     public T GetComponent<T>() => gameObjectValue.GetComponent<T>();
     public T[] GetComponents<T>() => gameObjectValue.GetComponents<T>();
 
-    /// <summary>The 4.x shortcuts to the object's components.</summary>
     public Rigidbody rigidbody => GetComponent<Rigidbody>();
     public AudioSource audio => GetComponent<AudioSource>();
     public Light light => GetComponent<Light>();

@@ -4,10 +4,8 @@ namespace UnityEngine;
 /// <summary>The GUI event being handled; a key press from GUIPass.Key, else a Repaint.</summary>
 public class Event
 {
-    /// <summary>The event of the current OnGUI pass.</summary>
     public static Event current { get; set; } = new Event();
     public EventType type { get; set; } = EventType.Repaint;
-    /// <summary>The key of a key event, else KeyCode.None.</summary>
     public KeyCode keyCode { get; set; }
 }
 

@@ -6,11 +6,10 @@ public static class GUI
 {
     /// <summary>Whether controls drawn now react to input.</summary>
     public static bool enabled { get; set; } = true;
-    /// <summary>Drawing order of the current behaviour's GUI.</summary>
     public static int depth { get; set; }
 
     public static void Label(Rect position, string text, GUIStyle style = null) => GUIPass.Draw("Label", text);
-    public static void Label(Rect position, Texture image, GUIStyle style = null) => GUIPass.Draw("Label", GUIPass.Text(image));
+    public static void Label(Rect position, Texture image) => GUIPass.Draw("Label", GUIPass.Text(image));
     public static void Box(Rect position, GUIContent content, GUIStyle style = null) => GUIPass.Draw("Box", GUIPass.Text(content));
     /// <summary>A button; true on the pass it is clicked.</summary>
     public static bool Button(Rect position, string text, GUIStyle style = null) => GUIPass.Button(text);

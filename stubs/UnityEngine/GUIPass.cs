@@ -1,19 +1,15 @@
 // Part of the engine's plain stand-in: the IMGUI-as-text recorder (stand-in only, no engine counterpart).
-using System.Collections.Generic;
-
 namespace UnityEngine;
 
 /// <summary>Records the controls each OnGUI pass draws; plays clicks, typing and keys into the next pass.</summary>
 public static class GUIPass
 {
-    /// <summary>A control drawn during a pass: kind ("Button", "Toggle", "Label", "TextField", "PasswordField", "Box"), text (a texture's
-    /// name for a texture), value (toggle "on"/"off", a field's text, password masked, else null), enabled (GUI.enabled when drawn).</summary>
+    /// <summary>A drawn control: kind ("Button", "Label" ...), text (or a texture's name), value (toggle "on"/"off", a field's text), enabled.</summary>
     public class Control
     {
         public string kind, text, value;
         public bool enabled;
 
-        /// <summary>One line for the host to print.</summary>
         public override string ToString() => kind + " \"" + text + "\"" + (value != null ? " [" + value + "]" : "") + (enabled ? "" : " (disabled)");
     }
 
@@ -29,18 +25,18 @@ public static class GUIPass
     /// <summary>Next pass: Button n returns true, Toggle n returns !value (if enabled).</summary>
     public static void Click(int n) => clicks.Add(n);
 
-    /// <summary>Next pass: TextField/PasswordField n returns text (if enabled).</summary>
+    /// <summary>Next pass: field n returns text (if enabled).</summary>
     public static void Type(int n, string text) => typed[n] = text;
 
     /// <summary>Next pass Event.current is KeyDown key, the pass after KeyUp key.</summary>
     public static void Key(KeyCode key) => keyDown = key;
 
-    /// <summary>Starts an OnGUI pass with the pending clicks, typing and key (a key still down goes up first).</summary>
+    /// <summary>Starts an OnGUI pass with the pending clicks, typing and key (a key down goes up first).</summary>
     public static void BeginPass()
     {
-        drawing = new List<Control>();
-        passClicks = clicks; clicks = new List<int>();
-        passTyped = typed; typed = new Dictionary<int, string>();
+        drawing = new();
+        passClicks = clicks; clicks = new();
+        passTyped = typed; typed = new();
         if (keyUp != KeyCode.None) { Event.current = new Event { type = EventType.KeyUp, keyCode = keyUp }; keyUp = KeyCode.None; }
         else if (keyDown != KeyCode.None) { Event.current = new Event { type = EventType.KeyDown, keyCode = keyDown }; keyUp = keyDown; keyDown = KeyCode.None; }
     }
@@ -53,7 +49,7 @@ public static class GUIPass
         groups.Clear();
     }
 
-    /// <summary>Ends the pass: its controls become <see cref="controls"/>; its clicks, typing and key are used up.</summary>
+    /// <summary>Ends the pass: its controls become controls; its clicks, typing and key are used up.</summary>
     public static void EndPass()
     {
         controls = drawing;

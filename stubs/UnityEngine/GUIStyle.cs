@@ -4,9 +4,7 @@ namespace UnityEngine;
 /// <summary>The look of a GUI control.</summary>
 public class GUIStyle
 {
-    /// <summary>A style with nothing set.</summary>
     public static GUIStyle none => new GUIStyle();
-    /// <summary>Look of the control normally.</summary>
     public GUIStyleState normal = new();
 
     public GUIStyle() { }
@@ -20,7 +18,6 @@ public class GUIStyleState { public Texture2D background; }
 /// <summary>What a control shows: text and tooltip.</summary>
 public class GUIContent
 {
-    /// <summary>Empty content.</summary>
     public static GUIContent none = new GUIContent("");
     public string text = "", tooltip = "";
 

@@ -1,8 +1,4 @@
 // Part of the engine's plain stand-in: UnityEngine.GameObject.
-using System;
-using System.Collections.Generic;
-using System.Linq;
-
 namespace UnityEngine;
 
 /// <summary>A thing in the scene (or a prefab asset): a Transform plus components.</summary>
@@ -10,7 +6,7 @@ public sealed class GameObject : Object
 {
     internal readonly List<Component> components = new();
     internal readonly bool asset = PlayerLoop.assetDepth > 0;
-    internal bool persistent, activeSelfValue = true;
+    internal bool persistent;
 
     /// <summary>A new object with a Transform (an asset inside PlayerLoop.BuildPrefab).</summary>
     public GameObject(string name)
@@ -21,7 +17,8 @@ public sealed class GameObject : Object
     }
 
     public Transform transform => (Transform)components[0];
-    public bool activeInHierarchy => activeSelfValue && (transform.parentValue == null || transform.parentValue.gameObject.activeInHierarchy);
+    /// <summary>Always true: objects are never deactivated here.</summary>
+    public bool activeInHierarchy => true;
 
     /// <summary>Adds a component, after the [RequireComponent] ones it lacks; a script gets Awake.</summary>
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -45,16 +42,8 @@ public sealed class GameObject : Object
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
     public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
     public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-        Hierarchy(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
-
-    IEnumerable<GameObject> Hierarchy(bool includeInactive)
-    {
-        if (!includeInactive && !activeInHierarchy) yield break;
-        yield return this;
-        foreach (Transform child in transform.children.ToArray())
-            foreach (GameObject g in child.gameObject.Hierarchy(includeInactive)) yield return g;
-    }
+    public T[] GetComponentsInChildren<T>() => Hierarchy().SelectMany(g => g.components.OfType<T>()).ToArray();
+    IEnumerable<GameObject> Hierarchy() => transform.children.ToArray().SelectMany(c => c.gameObject.Hierarchy()).Prepend(this);
 
     /// <summary>Calls the named method (public or not, also inherited) on every script of the object.</summary>
     public void SendMessage(string methodName, object value = null)
@@ -62,10 +51,8 @@ public sealed class GameObject : Object
         if (!asset) foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) b.Call(methodName, value);
     }
 
-    /// <summary>The first active scene object of that name.</summary>
-    public static GameObject Find(string name) => PlayerLoop.gameObjects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
+    public static GameObject Find(string name) => PlayerLoop.gameObjects.FirstOrDefault(g => !g.destroyed && g.name == name);
 
-    /// <summary>The 4.x shortcuts to the object's components.</summary>
     public Rigidbody rigidbody => GetComponent<Rigidbody>();
     public AudioSource audio => GetComponent<AudioSource>();
     public Light light => GetComponent<Light>();

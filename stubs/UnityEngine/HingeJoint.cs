@@ -18,8 +18,7 @@ public class HingeJoint : Component
     public bool useMotor;
     public float velocity, angle;
 
-    /// <summary>One fixed step: velocity (degrees/s) becomes the motor's target when useMotor is on and it has force; angle
-    /// (degrees, not wrapped) advances by velocity * dt.</summary>
+    // One fixed step: with useMotor and force, velocity (degrees/s) is the motor's target; angle (not wrapped) advances by it.
     internal void Step(float dt)
     {
         if (useMotor && motor.force > 0) velocity = motor.targetVelocity;

@@ -8,7 +8,7 @@ public static class Mathf
 {
     public const float PI = 3.14159274f, Infinity = float.PositiveInfinity, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
 
-    /// <summary>Trigonometry (radians), roots and powers.</summary>
+    /// <summary>Radians.</summary>
     public static float Sin(float f) => (float)M.Sin(f);
     public static float Cos(float f) => (float)M.Cos(f);
     public static float Asin(float f) => (float)M.Asin(f);
@@ -16,7 +16,7 @@ public static class Mathf
     public static float Sqrt(float f) => (float)M.Sqrt(f);
     public static float Pow(float f, float p) => (float)M.Pow(f, p);
 
-    /// <summary>Absolute value; sign (1 for zero, as the engine).</summary>
+    /// <summary>Sign is 1 for zero, as the engine's.</summary>
     public static float Abs(float f) => M.Abs(f);
     public static float Sign(float f) => f >= 0 ? 1f : -1f;
 
@@ -30,18 +30,16 @@ public static class Mathf
         return m;
     }
 
-    /// <summary>value kept within [min, max], or [0, 1].</summary>
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
     public static float Clamp01(float value) => Clamp(value, 0, 1);
 
-    /// <summary>Nearest integer (halves to even, as the engine's Math.Round).</summary>
+    /// <summary>Halves to even, as the engine's.</summary>
     public static int RoundToInt(float f) => (int)M.Round(f);
 
     /// <summary>t wrapped into [0, length).</summary>
     public static float Repeat(float t, float length) => t - (float)M.Floor(t / length) * length;
 
-    /// <summary>current moved toward target by at most maxDelta.</summary>
     public static float MoveTowards(float current, float target, float maxDelta) =>
         Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 
@@ -52,7 +50,6 @@ public static class Mathf
         return d > 180 ? d - 360 : d;
     }
 
-    /// <summary>MoveTowards for degrees, the short way round.</summary>
     public static float MoveTowardsAngle(float current, float target, float maxDelta) => MoveTowards(current, current + DeltaAngle(current, target), maxDelta);
 
     /// <summary>Equal within a small relative tolerance.</summary>

@@ -1,22 +1,18 @@
 // Part of the engine's plain stand-in: UnityEngine.MonoBehaviour, Coroutine, YieldInstruction, WaitForSeconds.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine;
 
-/// <summary>A script. Its messages (Awake, Start, Update, OnGUI ...) are found by name, public or not, also on base classes.</summary>
+/// <summary>A script. Its messages (Awake, Start, Update ...) are found by name, public or not, also on base classes.</summary>
 public class MonoBehaviour : Behaviour
 {
     static readonly Dictionary<(Type, string), MethodInfo> methods = new();
     internal bool awoken, ready, started, isOn;
 
-    /// <summary>Awake done, not destroyed, enabled, and its object active.</summary>
-    internal bool Live => ready && !destroyed && enabled && gameObject.activeInHierarchy;
+    internal bool Live => ready && !destroyed && enabled;
 
-    /// <summary>Sends OnEnable or OnDisable when Live changed since the last one.</summary>
+    // Sends OnEnable or OnDisable when Live changed since the last one.
     internal void Sync()
     {
         if (Live == isOn) return;
@@ -33,7 +29,7 @@ public class MonoBehaviour : Behaviour
         return methods[(GetType(), name)] = m;
     }
 
-    /// <summary>Calls the message if the script has it; an exception is logged (as the engine does) and an IEnumerator result runs as a coroutine.</summary>
+    // Calls the message if the script has it; an exception is logged, an IEnumerator result runs as a coroutine.
     internal void Call(string name, object arg = null)
     {
         MethodInfo m = Method(name);
@@ -44,7 +40,7 @@ public class MonoBehaviour : Behaviour
         catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
     }
 
-    /// <summary>Runs the routine now up to its first yield, then in each frame's coroutine step as its yields allow.</summary>
+    /// <summary>Runs the routine now up to its first yield, then each frame as its yields allow.</summary>
     public Coroutine StartCoroutine(IEnumerator routine)
     {
         Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -73,7 +69,7 @@ public sealed class WaitForSeconds : YieldInstruction
     public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
-/// <summary>A running coroutine; yielding it waits for its end. It stops once its script is destroyed or its object inactive.</summary>
+/// <summary>A running coroutine; yielding it waits for its end. It stops once its script is destroyed.</summary>
 public sealed class Coroutine : YieldInstruction
 {
     internal MonoBehaviour owner;
@@ -85,13 +81,12 @@ public sealed class Coroutine : YieldInstruction
     int frame;
 
     internal Coroutine() { }
-    bool Alive => owner && owner.gameObject.activeInHierarchy;
+    bool Alive => owner;
 
-    /// <summary>Whether the frame's coroutine step should step it.</summary>
     internal bool Ready => !Alive || (waitFor is WaitForSeconds ? PlayerLoop.time >= resumeAt
         : waitFor is WWW www ? www.isDone : !(waitFor is Coroutine) && PlayerLoop.frameCount > frame);
 
-    /// <summary>Runs the routine to its next yield; at its end the coroutine waiting on it goes on.</summary>
+    // Runs the routine to its next yield; at its end the coroutine waiting on it goes on.
     internal void Step()
     {
         while (!done)

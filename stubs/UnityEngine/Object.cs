@@ -1,7 +1,4 @@
 // Part of the engine's plain stand-in: UnityEngine.Object and the script attributes.
-using System;
-using System.Linq;
-
 namespace UnityEngine;
 
 /// <summary>Base of everything the engine keeps: a name, an id, and "null" once destroyed.</summary>
@@ -14,7 +11,6 @@ public class Object
 
     /// <summary>The object's name (a component's is its GameObject's).</summary>
     public virtual string name { get => objectName; set => objectName = value; }
-    /// <summary>Editor visibility (no effect here).</summary>
     public HideFlags hideFlags;
 
     static bool IsNull(Object o) => (object)o == null || o.destroyed;
@@ -40,7 +36,6 @@ public class Object
         if (g) g.transform.root.gameObject.persistent = true;
     }
 
-    /// <summary>Scene objects (active, not assets, not destroyed) of the type.</summary>
     public static T[] FindObjectsOfType<T>() => PlayerLoop.SceneObjects(typeof(T)).OfType<T>().ToArray();
 }
 

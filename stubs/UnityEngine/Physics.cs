@@ -1,9 +1,7 @@
 // Part of the engine's plain stand-in: UnityEngine.Physics, rays and overlap messages without dynamics.
-using System.Collections.Generic;
-
 namespace UnityEngine;
 
-/// <summary>Ray casts against box and sphere colliders, and the fixed step's joints and overlap messages.</summary>
+/// <summary>Ray casts against box and sphere colliders; the fixed step's joints and overlap messages.</summary>
 public static class Physics
 {
     // Collider pairs overlapping at the last step, so Enter is sent only when an overlap starts.
@@ -22,9 +20,7 @@ public static class Physics
         return hitInfo.collider != null;
     }
 
-    /// <summary>One fixed step of dt seconds: hinge joints step, then each pair of colliders of different bodies (at least one
-    /// has a body; bodies joined by a hinge never touch) whose world boxes start to overlap gets OnTriggerEnter (if either
-    /// is a trigger) or OnCollisionEnter, on both sides.</summary>
+    /// <summary>Steps hinge joints; colliders of different, unjoined bodies whose world boxes start to overlap get OnTriggerEnter or OnCollisionEnter.</summary>
     public static void Simulate(float dt)
     {
         HingeJoint[] joints = Object.FindObjectsOfType<HingeJoint>();
@@ -74,7 +70,7 @@ public static class Physics
         return false;
     }
 
-    // OnTriggerEnter(Collider) or OnCollisionEnter(Collision) to the collider's object and, when it differs, to its body's object.
+    // To the collider's object and, when it differs, its body's object.
     static void Send(Collider c, object value)
     {
         string message = value is Collision ? "OnCollisionEnter" : "OnTriggerEnter";

@@ -1,8 +1,5 @@
 // Part of the engine's plain stand-in (stand-in only): the player loop, scenes, prefab assets, Instantiate and Destroy.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine;
@@ -10,7 +7,6 @@ namespace UnityEngine;
 /// <summary>Runs the engine's frames and loads scenes, as the engine would; the host and tests drive it.</summary>
 public static class PlayerLoop
 {
-    /// <summary>Engine frames per second.</summary>
     public static int frameRate = 60;
     /// <summary>The host's scene builder: makes the named scene's objects and sets their fields.</summary>
     public static Action<string> buildScene;
@@ -27,8 +23,7 @@ public static class PlayerLoop
     internal static readonly List<Invocation> invokes = new();
     internal static readonly List<(Object target, double due)> destroys = new();
 
-    /// <summary>One frame of 1/frameRate s: Start, fixed steps (FixedUpdate, physics), Update, coroutines, invokes,
-    /// LateUpdate, one OnGUI pass; then the Destroy()ed objects go and a pending level loads.</summary>
+    /// <summary>One frame: Start, fixed steps (FixedUpdate, physics), Update, coroutines, invokes, LateUpdate, OnGUI; then Destroy()ed objects go and a pending level loads.</summary>
     public static void Frame()
     {
         frameCount++;
@@ -74,14 +69,12 @@ public static class PlayerLoop
         foreach (MonoBehaviour b in behaviours.ToArray()) if (b.Live) message(b);
     }
 
-    /// <summary>Frames covering that much engine time.</summary>
     public static void Run(float seconds)
     {
         for (int n = (int)Math.Ceiling(seconds * frameRate - 1e-6); n > 0; n--) Frame();
     }
 
-    /// <summary>Destroys the scene objects not kept by DontDestroyOnLoad, then builds the named scene through buildScene as
-    /// Load does; sets Application.loadedLevelName and restarts timeSinceLevelLoad.</summary>
+    /// <summary>Destroys the scene objects not kept by DontDestroyOnLoad, then builds the named scene through buildScene, as Load does.</summary>
     public static void LoadLevelNow(string name)
     {
         foreach (GameObject g in gameObjects.ToArray()) if (g.transform.parent == null && !g.persistent) DestroyNow(g);
@@ -91,8 +84,7 @@ public static class PlayerLoop
         Load(() => buildScene(name));
     }
 
-    /// <summary>Runs build with Awake held back, then Awake (and OnEnable) for the new scripts in creation order, as for a
-    /// scene file's objects, whose fields are set before Awake.</summary>
+    /// <summary>Runs build, then Awake (and OnEnable) for the new scripts in creation order, as for a scene file's objects.</summary>
     public static void Load(Action build)
     {
         deferDepth++;
@@ -108,8 +100,7 @@ public static class PlayerLoop
         finally { assetDepth--; }
     }
 
-    /// <summary>Tests: destroys every scene object (persistent ones too; prefab assets stay), sets time to 0, clears pending
-    /// loads, destroys, invokes, coroutines, input axes and GUI state; PlayerPrefs are read anew, the quality level is the default.</summary>
+    /// <summary>Tests: destroys every scene object (persistent too, not prefab assets) and clears all engine state.</summary>
     public static void Reset()
     {
         foreach (GameObject g in gameObjects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
@@ -128,7 +119,7 @@ public static class PlayerLoop
     internal static void Awake(MonoBehaviour b)
     {
         if (deferDepth > 0) pendingAwake.Add(b);
-        else if (!b.awoken && !b.destroyed && b.gameObject.activeInHierarchy)
+        else if (!b.awoken && !b.destroyed)
         {
             b.awoken = true;
             b.Call("Awake");
@@ -150,10 +141,9 @@ public static class PlayerLoop
         behaviours.RemoveAll(b => b.destroyed);
     }
 
-    internal static IEnumerable<Object> SceneObjects(Type type) => gameObjects.Where(g => !g.destroyed && g.activeInHierarchy)
+    internal static IEnumerable<Object> SceneObjects(Type type) => gameObjects.Where(g => !g.destroyed)
         .SelectMany(g => g.components.Cast<Object>().Prepend(g)).Where(type.IsInstanceOfType);
 
-    /// <summary>Destroys now, with OnDisable and OnDestroy on the scripts; a GameObject's children too.</summary>
     internal static void DestroyNow(Object target)
     {
         if (target.destroyed || target is Transform) return;
@@ -178,8 +168,7 @@ public static class PlayerLoop
         if (b.awoken) b.Call("OnDestroy");
     }
 
-    /// <summary>Copies the original's hierarchy: components and their state, script fields (arrays and lists anew), references
-    /// inside the hierarchy pointing at the copies; Awake once all is copied.</summary>
+    // Copies the hierarchy, components and fields; references inside it point at the copies; Awake once all is copied.
     internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
     {
         GameObject source = original as GameObject ?? ((Component)original).gameObject;
@@ -200,7 +189,7 @@ public static class PlayerLoop
 
     static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
     {
-        GameObject g = new GameObject(source.name) { activeSelfValue = source.activeSelfValue };
+        GameObject g = new GameObject(source.name);
         Transform t = g.transform, s = source.transform;
         map[source] = g;
         map[s] = t;
@@ -221,8 +210,7 @@ public static class PlayerLoop
         return g;
     }
 
-    /// <summary>Engine components: their value, string and Object fields; scripts: public or [SerializeField] fields that are
-    /// neither readonly nor delegates.</summary>
+    // Engine components: value, string and Object fields; scripts: public or [SerializeField] fields, not readonly nor delegates.
     static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map)
     {
         for (Type type = source.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)

@@ -1,14 +1,10 @@
 // Part of the engine's plain stand-in: UnityEngine.PlayerPrefs.
-using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
-using System.Linq;
 
 namespace UnityEngine;
 
-/// <summary>Saved settings: a file under Application.persistentDataPath (one escaped "type TAB key TAB value"
-/// line a key), written on each change, read again when that path changes.</summary>
+/// <summary>Saved settings: a file under Application.persistentDataPath (escaped "type TAB key TAB value" lines), written on
+/// each change, read again when that path changes.</summary>
 public sealed class PlayerPrefs
 {
     internal static Dictionary<string, object> values;
@@ -48,6 +44,6 @@ public sealed class PlayerPrefs
             File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
                 + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
-        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { throw; }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { }
     }
 }

@@ -7,22 +7,19 @@ namespace UnityEngine;
 /// A zero quaternion (new Quaternion(0,0,0,0), as some scripts write) acts as identity.</summary>
 public struct Quaternion
 {
-    /// <summary>Components; w is the scalar part.</summary>
     public float x, y, z, w;
 
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-    /// <summary>No rotation.</summary>
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-    /// <summary>q at unit length; a zero quaternion becomes identity.</summary>
+    // q at unit length; a zero quaternion becomes identity.
     internal static Quaternion Normalize(Quaternion q)
     {
         float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
         return m < 1E-06f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
     }
 
-    /// <summary>Rotation of angle degrees about axis.</summary>
     public static Quaternion AngleAxis(float angle, Vector3 axis)
     {
         Vector3 n = axis.normalized * Mathf.Sin(angle * Mathf.Deg2Rad / 2);
@@ -52,7 +49,6 @@ public struct Quaternion
 
     static float Degrees(float radians) => Mathf.Repeat(radians * Mathf.Rad2Deg, 360);
 
-    /// <summary>The opposite rotation.</summary>
     public static Quaternion Inverse(Quaternion q) { q = Normalize(q); return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
     /// <summary>Rotation b followed by rotation a.</summary>
@@ -64,7 +60,6 @@ public struct Quaternion
             a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
     }
 
-    /// <summary>The vector v rotated by q.</summary>
     public static Vector3 operator *(Quaternion q, Vector3 v)
     {
         q = Normalize(q);
@@ -76,6 +71,5 @@ public struct Quaternion
     public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
     public override int GetHashCode() => (x, y, z, w).GetHashCode();
 
-    /// <summary>As the engine prints it: "(0.0, 0.0, 0.0, 1.0)".</summary>
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 }

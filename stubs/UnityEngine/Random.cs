@@ -10,10 +10,8 @@ public static class Random
     /// <summary>The seed; setting it restarts the sequence.</summary>
     public static int seed { get => currentSeed; set { currentSeed = value; generator = new System.Random(value); } }
 
-    /// <summary>A number in [0, 1].</summary>
     public static float value => (float)generator.NextDouble();
 
-    /// <summary>A number in [min, max].</summary>
     public static float Range(float min, float max) => min + value * (max - min);
 
     /// <summary>An integer in [min, max), max excluded; min when max is not above it.</summary>

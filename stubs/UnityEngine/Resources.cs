@@ -1,8 +1,4 @@
 // Part of the engine's plain stand-in: UnityEngine.Resources, TextAsset, Texture, Texture2D and MovieTexture.
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using System.Text;
 
 namespace UnityEngine;
@@ -62,7 +58,6 @@ public class MovieTexture : Texture
     public float duration { get; }
     public bool isPlaying => playing && (float)(PlayerLoop.time - startedAt) < duration;
 
-    /// <summary>Plays from the start unless already playing.</summary>
     public void Play()
     {
         if (isPlaying) return;

@@ -1,8 +1,7 @@
 // Part of the engine's plain stand-in: UnityEngine.Rigidbody.
 namespace UnityEngine;
 
-/// <summary>A body's physical values (mass kg, local centre of mass, velocity m/s, angular velocity rad/s); no gravity or
-/// dynamics move it, velocity feeds Collision.relativeVelocity.</summary>
+/// <summary>A body's physical values (SI units); nothing moves it, velocity feeds Collision.relativeVelocity.</summary>
 public class Rigidbody : Component
 {
     public float mass = 1;

@@ -1,7 +1,5 @@
 // Part of the engine's plain stand-in: UnityEngine.Transform.
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine;
 
@@ -11,7 +9,6 @@ public class Transform : Component, IEnumerable
     internal Transform parentValue;
     internal readonly List<Transform> children = new();
 
-    /// <summary>Pose relative to the parent.</summary>
     public Vector3 localPosition { get; set; }
     public Quaternion localRotation { get; set; } = Quaternion.identity;
     public Vector3 localScale { get; set; } = Vector3.one;
@@ -33,7 +30,6 @@ public class Transform : Component, IEnumerable
         }
     }
 
-    /// <summary>World pose.</summary>
     public Vector3 position
     {
         get => parentValue == null ? localPosition : parentValue.TransformPoint(localPosition);
@@ -50,7 +46,6 @@ public class Transform : Component, IEnumerable
     /// <summary>Turns by Euler angles about its own axes.</summary>
     public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 
-    /// <summary>Local point to world, and back.</summary>
     public Vector3 TransformPoint(Vector3 position)
     {
         Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, position);
@@ -62,7 +57,6 @@ public class Transform : Component, IEnumerable
         return Divide(Quaternion.Inverse(localRotation) * (position - localPosition), localScale);
     }
 
-    /// <summary>Local direction to world (rotation only).</summary>
     public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
     static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);

@@ -1,10 +1,7 @@
 // Part of the engine's plain stand-in: UnityEngine.WWW.
-using System;
 using System.Collections;
-using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine;
 
@@ -12,13 +9,11 @@ namespace UnityEngine;
 /// A coroutine yielding it waits until isDone.</summary>
 public class WWW
 {
-    static readonly HttpClient client = new HttpClient();
+    static readonly HttpClient client = new();
     volatile bool done;
     byte[] data;
     string errorText;
 
-    public WWW(string url) : this(url, null, null) { }
-    public WWW(string url, byte[] postData) : this(url, postData, null) { }
     public WWW(string url, byte[] postData, Hashtable headers)
     {
         this.url = url;
@@ -47,11 +42,9 @@ public class WWW
                     request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value.ToString());
                 else
                     request.Headers.TryAddWithoutValidation(h.Key.ToString(), h.Value?.ToString());
-            using (HttpResponseMessage response = await client.SendAsync(request))
-            {
-                data = await response.Content.ReadAsByteArrayAsync();
-                if (!response.IsSuccessStatusCode) errorText = (int)response.StatusCode + " " + response.ReasonPhrase;
-            }
+            using HttpResponseMessage response = await client.SendAsync(request);
+            data = await response.Content.ReadAsByteArrayAsync();
+            if (!response.IsSuccessStatusCode) errorText = (int)response.StatusCode + " " + response.ReasonPhrase;
         }
         catch (HttpRequestException) { errorText = "couldn't connect to host"; }
         catch (Exception e) { errorText = e.Message; }
