@@ -66,9 +66,9 @@ public abstract class ILocalSession : Session
         // send callback only on badges that weren't already passed
         for (int i = 0; i < achievements.Length; i++)
         {
-            // An event is raised once for each item not already earned; a slug passed twice in one
-            // call raises two events.
-            if (!isSkipped[i]) OnAchievementEarned(achievements[i].DeRef());
+            // An event is raised once for each badge not already earned, also when its slug is
+            // passed twice in one call.
+            if (!isSkipped[i] && System.Array.IndexOf(achievements, achievements[i]) == i) OnAchievementEarned(achievements[i].DeRef());
         }
 
         // check meta achievements

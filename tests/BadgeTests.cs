@@ -39,7 +39,7 @@ public class BadgeTests
             Session.current = Login(kind);
             var earned = new List<string>();
             Session.current.AchievementEarned += a => earned.Add(a.slug);
-            string[] Step(string slug) { earned.Clear(); Earn(slug); return earned.ToArray(); }
+            string[] Step(string slug) { earned.Clear(); Earn(slug, slug); return earned.ToArray(); }
             Assert.Equal(new[] { Path1 }, Step(Path1));
             Assert.Empty(Step(Path1));
             Assert.Equal(online ? new[] { Path2, World, Master } : new[] { Path2, World }, Step(Path2));
@@ -67,7 +67,9 @@ public class BadgeTests
         {
             Game.Frames(1);
             Assert.Equal(new[] { badge.Item1, badge.Item2 }, GUIPass.controls.Select(c => c.text));
-            PlayerLoop.Run(4);
+            PlayerLoop.Run(3.8f);
+            Assert.Equal(badge.Item2, GUIPass.controls[1].text);
+            PlayerLoop.Run(0.2f);
         }
         Assert.Empty(GUIPass.controls);
         CS2N.showBadges = false;

@@ -28,9 +28,11 @@ public class CS2NTests : IDisposable
     {
         var session = new CS2N();
         LoginResult? result = null;
+        float start = Time.timeSinceLevelLoad;
         session.Login("student", "secret1", r => result = r);
         Game.Until(() => result != null);
         Assert.Equal(LoginResult.SUCCESS, result);
+        Assert.True(Time.timeSinceLevelLoad - start >= 0.5f); // the badges are asked for after half a second
         return session;
     }
 
@@ -126,11 +128,12 @@ public class CS2NTests : IDisposable
         void Wait(int n) => Game.Until(() => got.Count == n);
         session.GetCompetitionScore("spring", v => got.Add("" + v)); Wait(1);
         session.SendCompetitionScore("spring", 42, v => got.Add("" + v)); Wait(2);
-        session.GetCompetitionScore("spring", v => got.Add("" + v)); Wait(3);
-        session.GetCompetitionScore("autumn", null, got.Add); Wait(4);
-        session.SendCompetitionScore("winter", 1, null, got.Add); Wait(5);
-        session.SendCompetitionScore("autumn", 1, null, got.Add); Wait(6);
-        Assert.Equal(new[] { "", "42", "42", "Not found", "Competition closed", "Competition not found" }, got);
+        session.SendCompetitionScore("spring", 7, v => got.Add("" + v)); Wait(3);
+        session.GetCompetitionScore("spring", v => got.Add("" + v)); Wait(4);
+        session.GetCompetitionScore("autumn", null, got.Add); Wait(5);
+        session.SendCompetitionScore("winter", 1, null, got.Add); Wait(6);
+        session.SendCompetitionScore("autumn", 1, null, got.Add); Wait(7);
+        Assert.Equal(new[] { "", "42", "42", "42", "Not found", "Competition closed", "Competition not found" }, got);
         session.OpenCompetitionSubmissionPage("spring");
         Assert.Contains(Site + "/competitions/spring/submission/edit", Application.openedURLs);
     }
@@ -143,5 +146,6 @@ public class CS2NTests : IDisposable
         LogIn().GetCS2NTime(t => time = t);
         Game.Until(() => time != null);
         Assert.InRange(time.Value, DateTime.Now.AddMinutes(-1), DateTime.Now);
+        Assert.Equal(0, time.Value.Millisecond); // the stand-in's answer, to the second
     }
 }

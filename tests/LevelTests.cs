@@ -20,18 +20,20 @@ public class LevelTests
     [Fact]
     public void RobotLoadsAtTheStartPointAndTheFishFollowIt()
     {
+        Random.seed = 10;
         Game.Start();
-        LevelInfo.currentStartingPoint = LevelInfo.current.startpoints[2];
+        LevelInfo.currentStartingPoint = LevelInfo.current.startpoints[3];
         Transform loaded = null;
         PlayerLoop.Load(() => { PlayerLoop.LoadLevelNow("Atlantis Path"); Find("BrainCube").GetComponent<ChallengeManager>().RobotLoaded += t => loaded = t; });
         Game.Frames(2);
         Assert.Equal("Rover(Clone)", Game.Robot.name);
-        Assert.Equal(new Vector3(80, 0, 0), Game.Robot.transform.position);
+        Assert.Equal(new Vector3(120, 0, 0), Game.Robot.transform.position);
         Assert.Same(Game.Robot.transform, loaded);
         Transform[] ch4 = Find("Ch4 Fish Tank").GetComponentsInChildren<Transform>().Skip(1).ToArray();
         Assert.True(ch4.Length > 20);
-        Assert.All(ch4, fish => Assert.InRange(fish.position.x, 55, 105));
-        Assert.All(Object.FindObjectsOfType<TerrainAnimation>(), animal => Assert.True(animal.transform.position.x >= 100));
+        Assert.All(ch4, fish => Assert.InRange(fish.position.x, 95, 145));
+        Assert.All(Object.FindObjectsOfType<TerrainAnimation>(), animal => Assert.True(animal.transform.position.x >= 140));
+        Assert.NotEmpty(Object.FindObjectsOfType<TerrainAnimation>());
     }
 
     [Fact]

@@ -75,8 +75,8 @@ public class LocalAccountTests
     {
         Game.Start();
         Create("ada");
-        Session.current.SendAchievements(new AchievementRef("RVW-RUAT-1-START-1"));
         Session.current.SetUserVariable("AtlantisPath.checkpoint0", "true");
+        Session.current.SendAchievements(new AchievementRef("RVW-RUAT-1-START-1"));
         Restart();
         LogIn("ada", "pw");
         Assert.Equal("true", Session.current.GetUserVariable("AtlantisPath.checkpoint0"));

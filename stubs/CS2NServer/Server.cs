@@ -14,8 +14,8 @@ namespace CS2NServer
 {
     /// <summary>
     /// Serves the URLs the game's CS2N client names on 127.0.0.1, from the users, content,
-    /// downloads and competitions of a data file. Tokens, milestones, user meta and scores are kept
-    /// per user in memory. Requests are handled one at a time.
+    /// downloads and competitions of a data file. Tokens, milestones, user meta and scores (the best one
+    /// sent to each competition) are kept per user in memory. Requests are handled one at a time.
     /// </summary>
     public class Server
     {
@@ -157,6 +157,8 @@ namespace CS2NServer
                     if (competition == null) { status = 404; return "Unknown competition"; }
                     if (!(bool)competition.Attribute("open")) { status = 403; return "Competition closed"; }
                     score = float.Parse(Field("score"), CultureInfo.InvariantCulture);
+                    float best;
+                    if (user.scores.TryGetValue(Field("competition"), out best) && best > score) score = best;
                     user.scores[Field("competition")] = score;
                     return new XElement("score", score.ToString(CultureInfo.InvariantCulture)).ToString();
                 case "/api/update_user_content_meta":

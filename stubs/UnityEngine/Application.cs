@@ -1,4 +1,7 @@
 // Part of the engine's plain stand-in: UnityEngine.Time, Application, Debug, Input and QualitySettings.
+using System;
+using System.Collections.Generic;
+using System.IO;
 namespace UnityEngine;
 
 /// <summary>Engine time, advanced by PlayerLoop.Frame.</summary>

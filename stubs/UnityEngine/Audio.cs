@@ -1,4 +1,5 @@
 // Part of the engine's plain stand-in: UnityEngine.AudioSource, AudioClip, AudioListener, Light, GUITexture and Gizmos.
+using System.Collections.Generic;
 namespace UnityEngine;
 
 /// <summary>A sound of a length in seconds.</summary>

@@ -1,4 +1,5 @@
 // Part of the engine's plain stand-in: the IMGUI-as-text recorder (stand-in only, no engine counterpart).
+using System.Collections.Generic;
 namespace UnityEngine;
 
 /// <summary>Records the controls each OnGUI pass draws; plays clicks, typing and keys into the next pass.</summary>

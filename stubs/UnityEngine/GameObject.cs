@@ -1,4 +1,7 @@
 // Part of the engine's plain stand-in: UnityEngine.GameObject.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 namespace UnityEngine;
 
 /// <summary>A thing in the scene (or a prefab asset): a Transform plus components.</summary>

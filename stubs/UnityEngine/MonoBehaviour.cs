@@ -1,5 +1,8 @@
 // Part of the engine's plain stand-in: UnityEngine.MonoBehaviour, Coroutine, YieldInstruction, WaitForSeconds.
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine;

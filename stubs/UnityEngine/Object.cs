@@ -1,4 +1,6 @@
 // Part of the engine's plain stand-in: UnityEngine.Object and the script attributes.
+using System;
+using System.Linq;
 namespace UnityEngine;
 
 /// <summary>Base of everything the engine keeps: a name, an id, and "null" once destroyed.</summary>

@@ -1,4 +1,5 @@
 // Part of the engine's plain stand-in: UnityEngine.Physics, rays and overlap messages without dynamics.
+using System.Collections.Generic;
 namespace UnityEngine;
 
 /// <summary>Ray casts against box and sphere colliders; the fixed step's joints and overlap messages.</summary>

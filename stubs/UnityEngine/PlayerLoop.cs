@@ -1,5 +1,8 @@
 // Part of the engine's plain stand-in (stand-in only): the player loop, scenes, prefab assets, Instantiate and Destroy.
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine;

@@ -1,5 +1,9 @@
 // Part of the engine's plain stand-in: UnityEngine.PlayerPrefs.
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine;
 

@@ -1,4 +1,8 @@
 // Part of the engine's plain stand-in: UnityEngine.Resources, TextAsset, Texture, Texture2D and MovieTexture.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine;

@@ -1,5 +1,7 @@
 // Part of the engine's plain stand-in: UnityEngine.Transform.
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine;
 

@@ -1,7 +1,10 @@
 // Part of the engine's plain stand-in: UnityEngine.WWW.
+using System;
 using System.Collections;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine;
 
