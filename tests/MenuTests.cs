@@ -41,6 +41,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void IntroPlaysAloudThenTheSoundOptionIsBack()
+    {
+        Game.Start();
+        Options.enableSound = false;
+        Game.Click("PLAY");
+        Assert.Equal(1, AudioListener.volume);
+        Game.Click("Skip");
+        Assert.Equal(0, AudioListener.volume);
+    }
+
+    [Fact]
     public void PlayRunsTheIntroOnceIntoTheLevel()
     {
         Game.Start();

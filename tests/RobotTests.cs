@@ -35,6 +35,11 @@ public class RobotTests
         left.Command = 10;
         Game.Frames(6);
         Assert.Equal(0, l.velocity);
+        RobotCControl.state = TEmulatorState.Stopped;
+        left.Command = 127;
+        Game.Frames(6);
+        Assert.Equal(0, l.velocity);
+        RobotCControl.state = TEmulatorState.Running;
         left.Mode = TBinderMotorMode.Velocity; left.SetPoint = 200; left.Command = 127;
         PlayerLoop.Run(3);
         float angle = l.angle;
