@@ -17,7 +17,7 @@ public static class GUI2
     /// <returns>The index of the chosen item, else selected.</returns>
     public static int ComboBox(Rect position, int selected, GUIContent buttonContent, GUIContent[] list, GUIStyle buttonStyle, GUIStyle boxStyle, GUIStyle listStyle)
     {
-        bool open = openComboBox.HasValue && openComboBox.Value.Equals(position);
+        bool open = openComboBox.Equals(position);
         if (GUI.Button(position, buttonContent, buttonStyle))
             open = !open;
 
@@ -37,7 +37,7 @@ public static class GUI2
 
         if (open)
             openComboBox = position;
-        else if (openComboBox.HasValue && openComboBox.Value.Equals(position))
+        else if (openComboBox.Equals(position))
             openComboBox = null;
         return selected;
     }

@@ -11,7 +11,9 @@ public class LocalSession : ILocalSession
 {
     static readonly XmlSerializer serializer = new XmlSerializer(typeof(List<User>));
 
-    /// <summary>The accounts as read at Login, and the logged in one (null until then).</summary>
+    /// <summary>
+    /// The accounts as read at Login, and the logged in one (null until then).
+    /// </summary>
     List<User> users;
     User user;
 
@@ -29,7 +31,9 @@ public class LocalSession : ILocalSession
         using (StreamWriter writer = new StreamWriter(StorePath)) serializer.Serialize(writer, users);
     }
 
-    /// <summary>Whether local accounts can be used here: the store can be read and written.</summary>
+    /// <summary>
+    /// Whether local accounts can be used here: the store can be read and written.
+    /// </summary>
     public static bool IsAvailable()
     {
         try { Save(Load()); }
@@ -37,7 +41,9 @@ public class LocalSession : ILocalSession
         return true;
     }
 
-    /// <summary>Creates an account: SUCCESS, ERROR_SEARCH (username taken) or ERROR_NO_ACCESS.</summary>
+    /// <summary>
+    /// Creates an account: SUCCESS, ERROR_SEARCH (username taken) or ERROR_NO_ACCESS.
+    /// </summary>
     public LoginResult NewUser(string username, string password, string section, string firstName, string lastName)
     {
         if (!IsAvailable()) return LoginResult.ERROR_NO_ACCESS;
@@ -48,7 +54,9 @@ public class LocalSession : ILocalSession
         return LoginResult.SUCCESS;
     }
 
-    /// <summary>Logs in: SUCCESS, or ERROR_SEARCH when the username or password does not match.</summary>
+    /// <summary>
+    /// Logs in: SUCCESS, or ERROR_SEARCH when the username or password does not match.
+    /// </summary>
     public override void Login(string username, string password, System.Action<LoginResult> callback)
     {
         users = Load();
@@ -56,29 +64,43 @@ public class LocalSession : ILocalSession
         callback(user != null ? LoginResult.SUCCESS : LoginResult.ERROR_SEARCH);
     }
 
-    /// <summary>Online once a user is logged in.</summary>
+    /// <summary>
+    /// Online once a user is logged in.
+    /// </summary>
     public override bool IsOnline() { return user != null; }
 
-    /// <summary>The logged in user's username.</summary>
+    /// <summary>
+    /// The logged in user's username.
+    /// </summary>
     public override string GetUserName() { return user.username; }
 
-    /// <summary>The logged in user's first and last name.</summary>
+    /// <summary>
+    /// The logged in user's first and last name.
+    /// </summary>
     public override string GetUserFullName() { return user.firstName + " " + user.lastName; }
 
-    /// <summary>Whether the user has earned the achievement.</summary>
+    /// <summary>
+    /// Whether the user has earned the achievement.
+    /// </summary>
     public override bool CheckAchievement(AchievementRef achievement) { return user.achievements.Contains(achievement); }
 
-    /// <summary>Adds the achievements to the user's and saves them.</summary>
+    /// <summary>
+    /// Adds the achievements to the user's and saves them.
+    /// </summary>
     protected override void SendAchievementsImpl(params AchievementRef[] achievements)
     {
         user.achievements.UnionWith(achievements);
         Save(users);
     }
 
-    /// <summary>A variable kept for the user; null when it is not set.</summary>
+    /// <summary>
+    /// A variable kept for the user; null when it is not set.
+    /// </summary>
     public override string GetUserVariable(string varName) { return user.variables.GetValueOrDefault(varName); }
 
-    /// <summary>Sets a variable kept for the user and saves it; a null value removes it.</summary>
+    /// <summary>
+    /// Sets a variable kept for the user and saves it; a null value removes it.
+    /// </summary>
     public override void SetUserVariable(string varName, string value)
     {
         if (value == null) user.variables.Remove(varName);
@@ -86,17 +108,27 @@ public class LocalSession : ILocalSession
         Save(users);
     }
 
-    /// <summary>Removes a variable kept for the user.</summary>
+    /// <summary>
+    /// Removes a variable kept for the user.
+    /// </summary>
     public override void DeleteUserVariable(string varName) { SetUserVariable(varName, null); }
 
-    /// <summary>A local account in the store.</summary>
+    /// <summary>
+    /// A local account in the store.
+    /// </summary>
     public class User
     {
-        /// <summary>The fields as given at NewUser.</summary>
+        /// <summary>
+        /// The fields as given at NewUser.
+        /// </summary>
         public string username, password, section, firstName, lastName;
-        /// <summary>The earned achievements.</summary>
+        /// <summary>
+        /// The earned achievements.
+        /// </summary>
         public HashSet<AchievementRef> achievements = new HashSet<AchievementRef>();
-        /// <summary>The variables kept for the user.</summary>
+        /// <summary>
+        /// The variables kept for the user.
+        /// </summary>
         public Serialization.Dictionary<string, string> variables = new Serialization.Dictionary<string, string>();
     }
 }

@@ -23,15 +23,16 @@ public class PDFGeneration : MonoBehaviour
         if (string.IsNullOrEmpty(fullName))
             fullName = "Guest";
 
+        string title = fullName + "'s Badges";
         PdfDocument document = new PdfDocument();
-        document.Info.Title = fullName + "'s Badges";
+        document.Info.Title = title;
         PdfPage page = document.AddPage();
         using (XGraphics graphics = XGraphics.FromPdfPage(page))
         {
             XFont titleFont = new XFont("DejaVu Sans", 24, XFontStyle.Bold);
             XFont badgeFont = new XFont("DejaVu Sans", 14);
             double y = 72;
-            graphics.DrawString(fullName + "'s Badges", titleFont, XBrushes.Black, new XPoint(72, y));
+            graphics.DrawString(title, titleFont, XBrushes.Black, new XPoint(72, y));
             y += 40;
             foreach (Achievement badge in Session.current.GetAchievements().Where(a => a.passed).OrderBy(a => a.slug))
             {

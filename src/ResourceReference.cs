@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// An asset named by its resource path in a data file, e.g. &lt;model path="Robots/Rover" /&gt;.
+/// An asset named by its resource path in a data file, e.g. &lt;model resource="Robots/Rover" /&gt;.
 /// </summary>
 public class ResourceReference
 {
@@ -10,13 +10,13 @@ public class ResourceReference
     /// Resource path of the asset.
     /// </summary>
     [XmlAttribute]
-    public string path;
+    public string resource;
 
     /// <summary>
     /// Loads the asset from the resources.
     /// </summary>
     public Object Load()
     {
-        return Resources.Load(path);
+        return Resources.Load(resource);
     }
 }

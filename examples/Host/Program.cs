@@ -27,11 +27,6 @@ public static class Program
     /// </summary>
     public static void Main()
     {
-        string dataPath = System.Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-        if (!string.IsNullOrEmpty(dataPath))
-        {
-            Application.persistentDataPath = dataPath;
-        }
         output = System.Console.Out;
         System.Console.SetOut(System.IO.TextWriter.Null);
         Scenes.Register();
@@ -224,9 +219,9 @@ public static class Program
         if (GameObject.Find("BrainCube") == null) return;
         foreach (RobotMotor robotMotor in Robot().FindComponentsInDescendents<RobotMotor>())
         {
-            RobotInfo.Device.Connection connection = RobotInfo.current.motors.First(m => m.name == robotMotor.name).connections
+            RobotInfo.Device.Connection connection = RobotInfo.current.motors.Lookup(robotMotor.name).connections
                 .FirstOrDefault(c => c.platform == PlatformInfo.current.id);
-            if (connection == null || PlatformInfo.current.ports.First(p => p.name == connection.port).binderChannel != channel) continue;
+            if (connection == null || PlatformInfo.current.ports.Lookup(connection.port).binderChannel != channel) continue;
             Say(Describe(robotMotor) + " (" + robotMotor.name + ")");
             foreach (RobotJoint joint in robotMotor.drivenJoints)
             {

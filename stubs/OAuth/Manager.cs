@@ -60,8 +60,8 @@ namespace OAuth
             oauth["oauth_version"] = "1.0";
 
             Uri uri = new Uri(url);
-            List<KeyValuePair<string, string>> parameters = ParseForm(data).Concat(ParseForm(uri.Query.TrimStart('?'))).Concat(oauth)
-                .Select(p => new KeyValuePair<string, string>(UrlEncode(p.Key), UrlEncode(p.Value))).ToList();
+            IEnumerable<KeyValuePair<string, string>> parameters = ParseForm(data).Concat(ParseForm(uri.Query.TrimStart('?'))).Concat(oauth)
+                .Select(p => new KeyValuePair<string, string>(UrlEncode(p.Key), UrlEncode(p.Value)));
             string normalized = string.Join("&", parameters
                 .OrderBy(p => p.Key, StringComparer.Ordinal).ThenBy(p => p.Value, StringComparer.Ordinal)
                 .Select(p => p.Key + "=" + p.Value));
@@ -70,26 +70,19 @@ namespace OAuth
             string baseString = method.ToUpperInvariant() + "&" + UrlEncode(baseUrl) + "&" + UrlEncode(normalized);
 
             string key = UrlEncode(this["consumer_secret"]) + "&" + UrlEncode(this["token_secret"]);
-            using (HMACSHA1 hmac = new HMACSHA1(Encoding.ASCII.GetBytes(key)))
-            {
-                oauth["oauth_signature"] = Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(baseString)));
-            }
+            oauth["oauth_signature"] = Convert.ToBase64String(HMACSHA1.HashData(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(baseString)));
             return "OAuth " + string.Join(", ", oauth.Select(p => UrlEncode(p.Key) + "=\"" + UrlEncode(p.Value) + "\""));
         }
 
         /// <summary>
         /// The name/value pairs of form data (application/x-www-form-urlencoded), decoded.
         /// </summary>
-        static IEnumerable<KeyValuePair<string, string>> ParseForm(string data)
+        internal static IEnumerable<KeyValuePair<string, string>> ParseForm(string data)
         {
-            if (string.IsNullOrEmpty(data)) yield break;
-            foreach (string pair in data.Split('&'))
+            foreach (string pair in (data ?? "").Split('&', StringSplitOptions.RemoveEmptyEntries))
             {
-                if (pair == "") continue;
-                int equals = pair.IndexOf('=');
-                string name = equals < 0 ? pair : pair.Substring(0, equals);
-                string value = equals < 0 ? "" : pair.Substring(equals + 1);
-                yield return new KeyValuePair<string, string>(FormDecode(name), FormDecode(value));
+                string[] parts = pair.Split('=', 2);
+                yield return new KeyValuePair<string, string>(FormDecode(parts[0]), parts.Length > 1 ? FormDecode(parts[1]) : "");
             }
         }
 
@@ -104,16 +97,7 @@ namespace OAuth
         /// </summary>
         public static string UrlEncode(string text)
         {
-            StringBuilder encoded = new StringBuilder();
-            foreach (byte b in Encoding.UTF8.GetBytes(text ?? ""))
-            {
-                char c = (char)b;
-                if ((c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z') || (c >= '0' && c <= '9') || c == '-' || c == '.' || c == '_' || c == '~')
-                    encoded.Append(c);
-                else
-                    encoded.Append('%').Append(b.ToString("X2"));
-            }
-            return encoded.ToString();
+            return Uri.EscapeDataString(text ?? "");
         }
     }
 }

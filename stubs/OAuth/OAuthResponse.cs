@@ -1,5 +1,4 @@
 // Stands in for the OAuth 1.0a client library that CS2N.cs calls: the token service's answer.
-using System;
 using System.Collections.Generic;
 
 namespace OAuth
@@ -12,22 +11,11 @@ namespace OAuth
         readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
         /// <summary>
-        /// The whole answer.
-        /// </summary>
-        public string AllText { get; private set; }
-
-        /// <summary>
         /// Reads the answer <paramref name="text"/>.
         /// </summary>
         public OAuthResponse(string text)
         {
-            AllText = text;
-            foreach (string pair in (text ?? "").Split('&'))
-            {
-                int equals = pair.IndexOf('=');
-                if (equals > 0)
-                    values[Uri.UnescapeDataString(pair.Substring(0, equals))] = Uri.UnescapeDataString(pair.Substring(equals + 1).Replace('+', ' '));
-            }
+            foreach (KeyValuePair<string, string> pair in Manager.ParseForm(text)) values[pair.Key] = pair.Value;
         }
 
         /// <summary>

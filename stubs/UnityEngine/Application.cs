@@ -15,7 +15,7 @@ public static class Time
 }
 
 /// <summary>The running program.</summary>
-public partial class Application
+public class Application
 {
     /// <summary>The data folder (default: the program's folder + "/Data").</summary>
     public static string dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
@@ -40,7 +40,7 @@ public partial class Application
 }
 
 /// <summary>Logging to the console; each line is also kept in log.</summary>
-public static partial class Debug
+public static class Debug
 {
     public static List<string> log = new();
     public static void Log(object message) => Write(message, "");
@@ -56,7 +56,7 @@ public static partial class Debug
 }
 
 /// <summary>Input axes, as the host sets them (0 when never set).</summary>
-public static partial class Input
+public static class Input
 {
     internal static readonly Dictionary<string, float> axes = new();
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;

@@ -15,13 +15,12 @@ public class AudioSource : Behaviour
     public AudioClip clip;
     public float volume = 1, pitch = 1;
     public List<AudioClip> oneShots = new();
-    bool playing;
-    double startedAt;
+    double? startedAt;
 
-    public bool isPlaying => playing && clip != null && PlayerLoop.time - startedAt < clip.length;
-    public void Play() { playing = true; startedAt = PlayerLoop.time; }
-    public void Stop() => playing = false;
-    public void Pause() => playing = false;
+    public bool isPlaying => clip != null && PlayerLoop.time - startedAt < clip.length;
+    public void Play() => startedAt = PlayerLoop.time;
+    public void Stop() => startedAt = null;
+    public void Pause() => Stop();
     public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
 
     /// <summary>A scene object "One shot audio" playing the clip at position, destroyed after the clip's length.</summary>
@@ -40,12 +39,8 @@ public class AudioSource : Behaviour
 /// <summary>The listener; volume scales every sound.</summary>
 public class AudioListener : Behaviour { public static float volume = 1; }
 
-/// <summary>A light's colour and intensity.</summary>
-public class Light : Behaviour
-{
-    public Color color = Color.white;
-    public float intensity = 1;
-}
+/// <summary>A light's colour.</summary>
+public class Light : Behaviour { public Color color = Color.white; }
 
 /// <summary>A texture shown on the screen.</summary>
 public class GUITexture : Behaviour { public Texture texture; }

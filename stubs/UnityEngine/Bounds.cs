@@ -9,7 +9,7 @@ public struct Bounds
     /// <summary>Makes a box of the given centre and full size.</summary>
     public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-    public Vector3 size { get => extents * 2; set => extents = value * 0.5f; }
+    public Vector3 size => extents * 2;
     public Vector3 min => center - extents;
     public Vector3 max => center + extents;
 

@@ -15,7 +15,7 @@ public abstract class Collider : Component
         get
         {
             for (Transform t = transform; t != null; t = t.parent)
-                if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+                if (t.GetComponent<Rigidbody>() is Rigidbody body) return body;
             return null;
         }
     }

@@ -1,20 +1,15 @@
 // Part of the engine's plain stand-in: automatic-layout GUI, recorded as text by GUIPass (no layout is computed).
 namespace UnityEngine;
 
-/// <summary>GUI controls placed by automatic layout; Begin/End calls only group, styles and options are not used.</summary>
+/// <summary>GUI controls placed by automatic layout; Begin/End calls, spaces, styles and options do nothing.</summary>
 public static class GUILayout
 {
-    static void Begin(string group) => GUIPass.groups.Add(group);
-    // A mismatched End pops the last open group, as the engine does.
-    static void End() { if (GUIPass.groups.Count > 0) GUIPass.groups.RemoveAt(GUIPass.groups.Count - 1); }
-
-    public static void BeginArea(Rect screenRect, GUIStyle style = null) => Begin("Area");
-    public static void EndArea() => End();
-    public static void BeginHorizontal() => Begin("Horizontal");
-    public static void EndHorizontal() => End();
-    public static void BeginVertical() => Begin("Vertical");
-    public static void BeginVertical(GUIStyle style) => Begin("Vertical");
-    public static void EndVertical() => End();
+    public static void BeginArea(Rect screenRect, GUIStyle style = null) { }
+    public static void EndArea() { }
+    public static void BeginHorizontal() { }
+    public static void EndHorizontal() { }
+    public static void BeginVertical(GUIStyle style = null) { }
+    public static void EndVertical() { }
     public static void Space(float pixels) { }
     public static void FlexibleSpace() { }
     public static GUILayoutOption Width(float width) => new GUILayoutOption();

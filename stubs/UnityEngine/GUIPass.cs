@@ -21,7 +21,6 @@ public static class GUIPass
     static List<int> clicks = new(), passClicks = new();
     static Dictionary<int, string> typed = new(), passTyped = new();
     static KeyCode keyDown, keyUp;
-    internal static List<string> groups = new();
 
     /// <summary>Next pass: Button n returns true, Toggle n returns !value (if enabled).</summary>
     public static void Click(int n) => clicks.Add(n);
@@ -33,7 +32,7 @@ public static class GUIPass
     public static void Key(KeyCode key) => keyDown = key;
 
     /// <summary>Starts an OnGUI pass with the pending clicks, typing and key (a key down goes up first).</summary>
-    public static void BeginPass()
+    internal static void BeginPass()
     {
         drawing = new();
         passClicks = clicks; clicks = new();
@@ -42,32 +41,24 @@ public static class GUIPass
         else if (keyDown != KeyCode.None) { Event.current = new Event { type = EventType.KeyDown, keyCode = keyDown }; keyUp = keyDown; keyDown = KeyCode.None; }
     }
 
-    /// <summary>Before each behaviour's OnGUI: GUI.enabled true, depth 0, no open groups.</summary>
-    public static void BeginBehaviour()
-    {
-        GUI.enabled = true;
-        GUI.depth = 0;
-        groups.Clear();
-    }
-
     /// <summary>Ends the pass: its controls become controls; its clicks, typing and key are used up.</summary>
-    public static void EndPass()
+    internal static void EndPass()
     {
         controls = drawing;
-        passClicks.Clear(); passTyped.Clear(); groups.Clear();
+        passClicks.Clear(); passTyped.Clear();
         Event.current = new Event();
     }
 
     /// <summary>Clears all GUI state (tests).</summary>
-    public static void Reset()
+    internal static void Reset()
     {
-        BeginPass(); EndPass(); BeginBehaviour();
-        clicks.Clear(); typed.Clear();
+        BeginPass(); EndPass();
+        GUI.enabled = true;
         keyDown = keyUp = KeyCode.None;
     }
 
-    internal static string Text(GUIContent content) => content?.text ?? "";
-    internal static string Text(Texture image) => image == null ? "" : image.name ?? "";
+    internal static string Text(GUIContent content) => content?.text;
+    internal static string Text(Texture image) => image == null ? null : image.name;
 
     static Control Record(string kind, string text, string value)
     {

@@ -9,18 +9,18 @@ public class GUIStyle
 
     public GUIStyle() { }
     /// <summary>A copy of another style (an empty style when other is null).</summary>
-    public GUIStyle(GUIStyle other) { if (other != null) normal = new GUIStyleState { background = other.normal.background }; }
+    public GUIStyle(GUIStyle other) { normal.background = other?.normal.background; }
 }
 
 /// <summary>The background of a style in one state.</summary>
 public class GUIStyleState { public Texture2D background; }
 
-/// <summary>What a control shows: text and tooltip.</summary>
+/// <summary>What a control shows: its text (tooltips are not shown).</summary>
 public class GUIContent
 {
     public static GUIContent none = new GUIContent("");
-    public string text = "", tooltip = "";
+    public string text = "";
 
     public GUIContent(string text) { this.text = text; }
-    public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
+    public GUIContent(string text, string tooltip) : this(text) { }
 }

@@ -31,15 +31,19 @@ public sealed class GameObject : Object
             if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
         Component c = (Component)Activator.CreateInstance(componentType, true);
         Attach(c);
-        if (c is MonoBehaviour b && !asset) PlayerLoop.Awake(b);
         return c;
     }
 
+    // Adds the component; a scene script joins the player loop and gets Awake.
     internal void Attach(Component c)
     {
         c.gameObjectValue = this;
         components.Add(c);
-        if (c is MonoBehaviour b && !asset) PlayerLoop.behaviours.Add(b);
+        if (c is MonoBehaviour b && !asset)
+        {
+            PlayerLoop.behaviours.Add(b);
+            PlayerLoop.Awake(b);
+        }
     }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
@@ -51,7 +55,7 @@ public sealed class GameObject : Object
     /// <summary>Calls the named method (public or not, also inherited) on every script of the object.</summary>
     public void SendMessage(string methodName, object value = null)
     {
-        if (!asset) foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) b.Call(methodName, value);
+        foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) b.Call(methodName, value);
     }
 
     public static GameObject Find(string name) => PlayerLoop.gameObjects.FirstOrDefault(g => !g.destroyed && g.name == name);

@@ -5,15 +5,13 @@ namespace UnityEngine;
 public struct JointMotor
 {
     public float targetVelocity, force;
-    public bool freeSpin;
 }
 
-/// <summary>A hinge about axis (local), joining this body to connectedBody (null: the world).</summary>
+/// <summary>A hinge about axis (local).</summary>
 [RequireComponent(typeof(Rigidbody))]
 public class HingeJoint : Component
 {
-    public Vector3 axis = Vector3.right, anchor;
-    public Rigidbody connectedBody;
+    public Vector3 axis = Vector3.right;
     public JointMotor motor;
     public bool useMotor;
     public float velocity, angle;

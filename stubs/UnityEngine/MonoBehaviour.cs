@@ -11,9 +11,9 @@ namespace UnityEngine;
 public class MonoBehaviour : Behaviour
 {
     static readonly Dictionary<(Type, string), MethodInfo> methods = new();
-    internal bool awoken, ready, started, isOn;
+    internal bool awoken, started, isOn;
 
-    internal bool Live => ready && !destroyed && enabled;
+    internal bool Live => awoken && !destroyed && enabled;
 
     // Sends OnEnable or OnDisable when Live changed since the last one.
     internal void Sync()

@@ -54,7 +54,3 @@ public sealed class RequireComponent : Attribute
 
 /// <summary>The editor's menu entry for a script (no effect here).</summary>
 public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-
-/// <summary>A non-public script field that Instantiate copies.</summary>
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class SerializeField : Attribute { }

@@ -21,11 +21,10 @@ public static class Physics
         return hitInfo.collider != null;
     }
 
-    /// <summary>Steps hinge joints; colliders of different, unjoined bodies whose world boxes start to overlap get OnTriggerEnter or OnCollisionEnter.</summary>
+    /// <summary>Steps hinge joints; colliders of different bodies whose world boxes start to overlap get OnTriggerEnter or OnCollisionEnter.</summary>
     public static void Simulate(float dt)
     {
-        HingeJoint[] joints = Object.FindObjectsOfType<HingeJoint>();
-        foreach (HingeJoint joint in joints) joint.Step(dt);
+        foreach (HingeJoint joint in Object.FindObjectsOfType<HingeJoint>()) joint.Step(dt);
 
         Collider[] colliders = Object.FindObjectsOfType<Collider>();
         Bounds[] boxes = new Bounds[colliders.Length];
@@ -41,7 +40,7 @@ public static class Physics
             for (int j = i + 1; j < colliders.Length; j++)
             {
                 Collider a = colliders[i], b = colliders[j];
-                if (bodies[i] == bodies[j] || Joined(joints, bodies[i], bodies[j]) || !boxes[i].Intersects(boxes[j])) continue;
+                if (bodies[i] == bodies[j] || !boxes[i].Intersects(boxes[j])) continue;
                 now.Add((a, b));
                 if (!touching.Contains((a, b)) && !touching.Contains((b, a))) started.Add((i, j));
             }
@@ -59,16 +58,6 @@ public static class Physics
             Send(colliders[i], trigger ? colliders[j] : Meet(i, j));
             Send(colliders[j], trigger ? colliders[i] : Meet(j, i));
         }
-    }
-
-    static bool Joined(HingeJoint[] joints, Rigidbody a, Rigidbody b)
-    {
-        foreach (HingeJoint joint in joints)
-        {
-            Rigidbody own = joint.GetComponent<Rigidbody>(), other = joint.connectedBody;
-            if (other != null && (own == a && other == b || own == b && other == a)) return true;
-        }
-        return false;
     }
 
     // To the collider's object and, when it differs, its body's object.

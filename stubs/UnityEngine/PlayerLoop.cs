@@ -36,11 +36,11 @@ public static class PlayerLoop
         while (fixedTime + Time.fixedDeltaTime <= time + 1e-9)
         {
             fixedTime += Time.fixedDeltaTime;
-            Each(b => { if (b.started) b.Call("FixedUpdate"); });
+            Send("FixedUpdate");
             Physics.Simulate(Time.fixedDeltaTime);
         }
         inFixedStep = false;
-        Each(b => { if (b.started) b.Call("Update"); });
+        Send("Update");
         foreach (Coroutine c in coroutines.ToArray()) if (!c.done && c.Ready) c.Step();
         coroutines.RemoveAll(c => c.done);
         foreach (Invocation i in invokes.ToArray())
@@ -51,9 +51,9 @@ public static class PlayerLoop
             if (i.owner) i.owner.Call(i.name);
         }
         invokes.RemoveAll(i => i.cancelled);
-        Each(b => { if (b.started) b.Call("LateUpdate"); });
+        Send("LateUpdate");
         GUIPass.BeginPass();
-        Each(b => { if (b.started && b.Method("OnGUI") != null) { GUIPass.BeginBehaviour(); b.Call("OnGUI"); } });
+        Each(b => { if (b.started) { GUI.enabled = true; b.Call("OnGUI"); } });
         GUIPass.EndPass();
         while (destroys.Any(d => d.due <= time))
         {
@@ -71,6 +71,8 @@ public static class PlayerLoop
     {
         foreach (MonoBehaviour b in behaviours.ToArray()) if (b.Live) message(b);
     }
+
+    static void Send(string message) => Each(b => { if (b.started) b.Call(message); });
 
     public static void Run(float seconds)
     {
@@ -122,11 +124,10 @@ public static class PlayerLoop
     internal static void Awake(MonoBehaviour b)
     {
         if (deferDepth > 0) pendingAwake.Add(b);
-        else if (!b.awoken && !b.destroyed)
+        else if (!b.destroyed)
         {
-            b.awoken = true;
             b.Call("Awake");
-            b.ready = true;
+            b.awoken = true;
             b.Sync();
         }
     }
@@ -183,7 +184,7 @@ public static class PlayerLoop
             root.name = source.name + "(Clone)";
             root.localPosition = position ?? source.transform.position;
             root.localRotation = position.HasValue ? rotation : source.transform.rotation;
-            foreach (KeyValuePair<Object, Object> pair in map.ToArray())
+            foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
         }
         finally { if (--deferDepth == 0) FlushAwake(); }
@@ -204,16 +205,15 @@ public static class PlayerLoop
         foreach (Component c in source.components.Skip(1))
         {
             Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+            if (c is Behaviour b) ((Behaviour)copy).enabledValue = b.enabledValue;
             map[c] = copy;
             g.Attach(copy);
-            if (c is Behaviour b) ((Behaviour)copy).enabledValue = b.enabledValue;
-            if (copy is MonoBehaviour script && !g.asset) Awake(script);
         }
         foreach (Transform child in s.children) CopyTree(child.gameObject, t, map);
         return g;
     }
 
-    // Engine components: value, string and Object fields; scripts: public or [SerializeField] fields, not readonly nor delegates.
+    // Engine components: value, string and Object fields; scripts: public fields, not readonly nor delegates.
     static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map)
     {
         for (Type type = source.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
@@ -221,7 +221,7 @@ public static class PlayerLoop
             {
                 Type ft = f.FieldType;
                 if (type.Assembly == typeof(Object).Assembly ? ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft)
-                    : !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(ft) && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    : f.IsPublic && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(ft))
                     f.SetValue(copy, CopyValue(f.GetValue(source), map));
             }
     }

@@ -26,8 +26,7 @@ public sealed class PlayerPrefs
                 foreach (string[] p in File.ReadAllLines(FilePath).Select(line => line.Split('\t')).Where(p => p.Length == 3))
                 {
                     string text = Uri.UnescapeDataString(p[2]);
-                    values[Uri.UnescapeDataString(p[1])] = p[0] == "int" ? int.Parse(text, CultureInfo.InvariantCulture)
-                        : p[0] == "float" ? float.Parse(text, CultureInfo.InvariantCulture) : (object)text;
+                    values[Uri.UnescapeDataString(p[1])] = p[0] == "int" ? int.Parse(text, CultureInfo.InvariantCulture) : text;
                 }
             return values;
         }
@@ -45,7 +44,7 @@ public sealed class PlayerPrefs
         try
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t"
+            File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "int" : "string") + "\t"
                 + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
         catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { }

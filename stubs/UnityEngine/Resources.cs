@@ -55,17 +55,14 @@ public class Texture2D : Texture { public Texture2D(int width, int height) { } }
 /// <summary>A movie: it plays (isPlaying) for its duration in engine seconds from Play().</summary>
 public class MovieTexture : Texture
 {
-    bool playing;
-    double startedAt;
+    double? startedAt;
 
     public MovieTexture(string name, float duration) { this.name = name; this.duration = duration; }
     public float duration { get; }
-    public bool isPlaying => playing && (float)(PlayerLoop.time - startedAt) < duration;
+    public bool isPlaying => (float?)(PlayerLoop.time - startedAt) < duration;
 
     public void Play()
     {
-        if (isPlaying) return;
-        playing = true;
-        startedAt = PlayerLoop.time;
+        if (!isPlaying) startedAt = PlayerLoop.time;
     }
 }

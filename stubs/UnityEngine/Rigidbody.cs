@@ -5,6 +5,6 @@ namespace UnityEngine;
 public class Rigidbody : Component
 {
     public float mass = 1;
-    public Vector3 centerOfMass, velocity, angularVelocity;
-    public bool isKinematic, freezeRotation, useGravity = true;
+    public Vector3 centerOfMass, velocity;
+    public bool isKinematic, freezeRotation;
 }

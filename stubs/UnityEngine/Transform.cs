@@ -63,16 +63,10 @@ public class Transform : Component, IEnumerable
 
     static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
 
-    /// <summary>The hierarchy: top, children, a child by name or path "a/b".</summary>
+    /// <summary>The hierarchy: top, children, a child by name.</summary>
     public Transform root => parentValue == null ? this : parentValue.root;
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
-    public Transform Find(string name)
-    {
-        Transform t = this;
-        foreach (string part in name.Split('/'))
-            if ((t = t.children.FirstOrDefault(c => c.name == part)) == null) return null;
-        return t;
-    }
+    public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
     public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 }

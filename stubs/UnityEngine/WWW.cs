@@ -27,8 +27,7 @@ public class WWW
     public bool isDone => done;
     /// <summary>Null on success; "404 Not Found" style for an HTTP error status; "couldn't connect to host" when nothing answers.</summary>
     public string error => done ? errorText : null;
-    public byte[] bytes => done && data != null ? data : new byte[0];
-    public string text => Encoding.UTF8.GetString(bytes);
+    public string text => done && data != null ? Encoding.UTF8.GetString(data) : "";
 
     async Task Send(byte[] postData, Hashtable headers)
     {
@@ -40,11 +39,7 @@ public class WWW
                 request.Content = new ByteArrayContent(postData);
                 request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
             }
-            foreach (DictionaryEntry h in headers ?? new Hashtable())
-                if (request.Content != null && string.Equals(h.Key.ToString(), "Content-Type", StringComparison.OrdinalIgnoreCase))
-                    request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value.ToString());
-                else
-                    request.Headers.TryAddWithoutValidation(h.Key.ToString(), h.Value?.ToString());
+            foreach (DictionaryEntry h in headers) request.Headers.TryAddWithoutValidation(h.Key.ToString(), h.Value?.ToString());
             using HttpResponseMessage response = await client.SendAsync(request);
             data = await response.Content.ReadAsByteArrayAsync();
             if (!response.IsSuccessStatusCode) errorText = (int)response.StatusCode + " " + response.ReasonPhrase;
