@@ -21,7 +21,7 @@ public class LocalSession : ILocalSession
 
     static List<User> Load()
     {
-        if (!File.Exists(StorePath)) return new List<User>();
+        if (!File.Exists(StorePath) || new FileInfo(StorePath).Length == 0) return new List<User>();
         using (StreamReader reader = new StreamReader(StorePath)) return (List<User>)serializer.Deserialize(reader);
     }
 
@@ -32,11 +32,16 @@ public class LocalSession : ILocalSession
     }
 
     /// <summary>
-    /// Whether local accounts can be used here: the store can be read and written.
+    /// Whether local accounts can be used here: the store's file can be opened for writing, without
+    /// changing it.
     /// </summary>
     public static bool IsAvailable()
     {
-        try { Save(Load()); }
+        try
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.Open(StorePath, FileMode.Append).Dispose();
+        }
         catch (System.Exception) { return false; }
         return true;
     }
