@@ -15,7 +15,7 @@ public class LevelInfo
     /// <summary>
     /// Where the robot starts; the level's first start point until one is chosen.
     /// </summary>
-    public static StartPoint currentStartingPoint { get; set; } = current.startpoints[0];
+    public static StartPoint currentStartingPoint = current.startpoints[0];
 
     /// <summary>
     /// The level's name, as its scene's.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
@@ -17,18 +18,27 @@ public class LocalSession : ILocalSession
     List<User> users;
     User user;
 
-    static string StorePath { get { return Path.Combine(Application.persistentDataPath, "LocalUsers.xml"); } }
+    static string StorePath
+    {
+        get { return Path.Combine(Application.persistentDataPath, "LocalUsers.xml"); }
+    }
 
     static List<User> Load()
     {
         if (!File.Exists(StorePath) || new FileInfo(StorePath).Length == 0) return new List<User>();
-        using (StreamReader reader = new StreamReader(StorePath)) return (List<User>)serializer.Deserialize(reader);
+        using (StreamReader reader = new StreamReader(StorePath))
+        {
+            return (List<User>)serializer.Deserialize(reader);
+        }
     }
 
     static void Save(List<User> users)
     {
         Directory.CreateDirectory(Application.persistentDataPath);
-        using (StreamWriter writer = new StreamWriter(StorePath)) serializer.Serialize(writer, users);
+        using (StreamWriter writer = new StreamWriter(StorePath))
+        {
+            serializer.Serialize(writer, users);
+        }
     }
 
     /// <summary>
@@ -42,7 +52,10 @@ public class LocalSession : ILocalSession
             Directory.CreateDirectory(Application.persistentDataPath);
             File.Open(StorePath, FileMode.Append).Dispose();
         }
-        catch (System.Exception) { return false; }
+        catch (Exception)
+        {
+            return false;
+        }
         return true;
     }
 
@@ -62,7 +75,7 @@ public class LocalSession : ILocalSession
     /// <summary>
     /// Logs in: SUCCESS, or ERROR_SEARCH when the username or password does not match.
     /// </summary>
-    public override void Login(string username, string password, System.Action<LoginResult> callback)
+    public override void Login(string username, string password, Action<LoginResult> callback)
     {
         users = Load();
         user = users.Find(u => u.username == username && u.password == password);
@@ -72,22 +85,34 @@ public class LocalSession : ILocalSession
     /// <summary>
     /// Online once a user is logged in.
     /// </summary>
-    public override bool IsOnline() { return user != null; }
+    public override bool IsOnline()
+    {
+        return user != null;
+    }
 
     /// <summary>
     /// The logged in user's username.
     /// </summary>
-    public override string GetUserName() { return user.username; }
+    public override string GetUserName()
+    {
+        return user.username;
+    }
 
     /// <summary>
     /// The logged in user's first and last name.
     /// </summary>
-    public override string GetUserFullName() { return user.firstName + " " + user.lastName; }
+    public override string GetUserFullName()
+    {
+        return user.firstName + " " + user.lastName;
+    }
 
     /// <summary>
     /// Whether the user has earned the achievement.
     /// </summary>
-    public override bool CheckAchievement(AchievementRef achievement) { return user.achievements.Contains(achievement); }
+    public override bool CheckAchievement(AchievementRef achievement)
+    {
+        return user.achievements.Contains(achievement);
+    }
 
     /// <summary>
     /// Adds the achievements to the user's and saves them.
@@ -101,7 +126,12 @@ public class LocalSession : ILocalSession
     /// <summary>
     /// A variable kept for the user; null when it is not set.
     /// </summary>
-    public override string GetUserVariable(string varName) { return user.variables.GetValueOrDefault(varName); }
+    public override string GetUserVariable(string varName)
+    {
+        string value;
+        if (user.variables.TryGetValue(varName, out value)) return value;
+        return null;
+    }
 
     /// <summary>
     /// Sets a variable kept for the user and saves it; a null value removes it.
@@ -116,7 +146,10 @@ public class LocalSession : ILocalSession
     /// <summary>
     /// Removes a variable kept for the user.
     /// </summary>
-    public override void DeleteUserVariable(string varName) { SetUserVariable(varName, null); }
+    public override void DeleteUserVariable(string varName)
+    {
+        SetUserVariable(varName, null);
+    }
 
     /// <summary>
     /// A local account in the store.

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 /// A controller platform and its ports, read from the resource "Platforms".
 /// </summary>
 [XmlType("platform")]
-public class PlatformInfo : NamedEntity
+public class PlatformInfo
 {
     /// <summary>
     /// All platforms.
@@ -25,12 +25,6 @@ public class PlatformInfo : NamedEntity
     /// </summary>
     [XmlAttribute]
     public TPlatformType id;
-
-    /// <summary>
-    /// The platform's name.
-    /// </summary>
-    [XmlAttribute]
-    public string name { get; set; }
 
     /// <summary>
     /// The platform's ports.

@@ -16,7 +16,7 @@ public class RobotInfo : NamedEntity
     /// <summary>
     /// The chosen robot; the first robot until one is chosen.
     /// </summary>
-    public static RobotInfo current { get; set; } = List[0];
+    public static RobotInfo current = List[0];
 
     /// <summary>
     /// The robot's name.

@@ -1,17 +1,10 @@
-using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
 /// A place in a level where the robot can start.
 /// </summary>
-public class StartPoint : NamedEntity
+public class StartPoint
 {
-    /// <summary>
-    /// The start point's name.
-    /// </summary>
-    [XmlAttribute]
-    public string name { get; set; }
-
     /// <summary>
     /// The robot's position.
     /// </summary>

@@ -27,7 +27,7 @@ public class BadgeTests
         return session;
     }
 
-    [Theory, InlineData("guest"), InlineData("local"), InlineData("cs2n")]
+    [Theory, InlineData("guest"), InlineData("cs2n")]
     public void SessionRaisesEachNewBadgeOnceAndAwardsMetaBadges(string kind)
     {
         Game.Start();

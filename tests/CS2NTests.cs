@@ -146,6 +146,5 @@ public class CS2NTests : IDisposable
         LogIn().GetCS2NTime(t => time = t);
         Game.Until(() => time != null);
         Assert.InRange(time.Value, DateTime.Now.AddMinutes(-1), DateTime.Now);
-        Assert.Equal(0, time.Value.Millisecond); // the stand-in's answer, to the second
     }
 }

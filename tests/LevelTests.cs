@@ -29,7 +29,7 @@ public class LevelTests
         Assert.Equal("Rover(Clone)", Game.Robot.name);
         Assert.Equal(new Vector3(120, 0, 0), Game.Robot.transform.position);
         Assert.Same(Game.Robot.transform, loaded);
-        Transform[] ch4 = Find("Ch4 Fish Tank").GetComponentsInChildren<Transform>().Skip(1).ToArray();
+        Transform[] ch4 = Find("Ch4 Fish Tank").FindComponentsInDescendents<Transform>().Skip(1).ToArray();
         Assert.True(ch4.Length > 20);
         Assert.All(ch4, fish => Assert.InRange(fish.position.x, 95, 145));
         Assert.All(Object.FindObjectsOfType<TerrainAnimation>(), animal => Assert.True(animal.transform.position.x >= 140));

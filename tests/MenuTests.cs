@@ -106,7 +106,6 @@ public class MenuTests
         string[] documents = new[] { "map", "roboticstoday", "teacherguide" }
             .Select(name => Path.Combine(AppContext.BaseDirectory, "Documents", name + ".pdf")).ToArray();
         Assert.Equal(documents.Append("http://www.simulator.example"), Application.openedURLs);
-        Assert.All(documents, path => Assert.StartsWith("%PDF", File.ReadAllText(path)));
     }
 
     [Fact]

@@ -7,7 +7,8 @@ public abstract class Collider : Component
     /// <summary>Whether it only reports overlaps (OnTriggerEnter) and is not hit by rays.</summary>
     public bool isTrigger;
 
-    public abstract Bounds bounds { get; }
+    /// <summary>World bounds; a shape without its own is a point at its object's position.</summary>
+    public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
     /// <summary>The nearest Rigidbody on this object or a parent, or null.</summary>
     public Rigidbody attachedRigidbody
@@ -27,28 +28,28 @@ public abstract class Collider : Component
         return false;
     }
 
-    internal Bounds WorldBox(Vector3 center, Vector3 half)
+    internal Bounds WorldBox(Vector3 half)
     {
-        Bounds box = new Bounds(transform.TransformPoint(center), Vector3.zero);
+        Bounds box = new Bounds(transform.position, Vector3.zero);
         for (int i = 0; i < 8; i++)
-            box.Encapsulate(transform.TransformPoint(center + Vector3.Scale(half,
+            box.Encapsulate(transform.TransformPoint(Vector3.Scale(half,
                 new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
         return box;
     }
 }
 
-/// <summary>A box collider: centre and full size in local space.</summary>
+/// <summary>A box collider: full size in local space, centred on its object.</summary>
 public class BoxCollider : Collider
 {
-    public Vector3 center, size = Vector3.one;
+    public Vector3 size = Vector3.one;
 
-    public override Bounds bounds => WorldBox(center, size * 0.5f);
+    public override Bounds bounds => WorldBox(size * 0.5f);
 
     internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
     {
         // Slabs in local space, where the box is axis-aligned; t is the world distance.
         Vector3 o = transform.InverseTransformPoint(origin), d = transform.InverseTransformPoint(origin + direction) - o;
-        Vector3 lo = center - size * 0.5f, hi = center + size * 0.5f;
+        Vector3 lo = size * -0.5f, hi = size * 0.5f;
         float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
         for (int i = 0; i < 3; i++)
         {
@@ -62,38 +63,26 @@ public class BoxCollider : Collider
     }
 }
 
-/// <summary>A sphere collider: local centre and radius (scaled by the largest world scale).</summary>
+/// <summary>A sphere collider centred on its object: radius (scaled by the largest world scale).</summary>
 public class SphereCollider : Collider
 {
-    public Vector3 center;
     public float radius = 0.5f;
 
     float worldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
 
-    public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * 2 * worldRadius);
+    public override Bounds bounds => new Bounds(transform.position, Vector3.one * 2 * worldRadius);
 
     internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
     {
-        Vector3 oc = origin - transform.TransformPoint(center);
+        Vector3 oc = origin - transform.position;
         float r = worldRadius, b = Vector3.Dot(oc, direction), disc = b * b - oc.sqrMagnitude + r * r;
         distance = -b - Mathf.Sqrt(Mathf.Max(disc, 0));
         return oc.sqrMagnitude > r * r && disc >= 0 && distance >= 0;
     }
 }
 
-/// <summary>A capsule collider: local centre, radius, full height, axis (0 x, 1 y, 2 z). Rays do not hit it.</summary>
+/// <summary>A capsule collider: its radius. Rays do not hit it.</summary>
 public class CapsuleCollider : Collider
 {
-    public Vector3 center;
-    public float radius = 0.5f, height = 2;
-    public int direction = 1;
-
-    public override Bounds bounds
-    {
-        get
-        {
-            float h = Mathf.Max(height / 2, radius);
-            return WorldBox(center, new Vector3(direction == 0 ? h : radius, direction == 1 ? h : radius, direction == 2 ? h : radius));
-        }
-    }
+    public float radius = 0.5f;
 }

@@ -1,12 +1,12 @@
 // Part of the engine's plain stand-in: UnityEngine.Color.
 namespace UnityEngine;
 
-/// <summary>An RGBA colour, components in [0, 1].</summary>
+/// <summary>An RGB colour, components in [0, 1].</summary>
 public struct Color
 {
-    public float r, g, b, a;
+    public float r, g, b;
 
-    public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
+    public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; }
 
     public static Color white => new Color(1, 1, 1);
     public static Color red => new Color(1, 0, 0);

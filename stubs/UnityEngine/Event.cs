@@ -13,4 +13,4 @@ public class Event
 public enum EventType { KeyDown = 4, KeyUp = 5, Repaint = 7 }
 
 /// <summary>Key codes (the engine's values).</summary>
-public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, KeypadEnter = 271 }
+public enum KeyCode { None = 0, Return = 13, Space = 32 }

@@ -49,8 +49,6 @@ public sealed class GameObject : Object
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
     public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
     public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-    public T[] GetComponentsInChildren<T>() => Hierarchy().SelectMany(g => g.components.OfType<T>()).ToArray();
-    IEnumerable<GameObject> Hierarchy() => transform.children.ToArray().SelectMany(c => c.gameObject.Hierarchy()).Prepend(this);
 
     /// <summary>Calls the named method (public or not, also inherited) on every script of the object.</summary>
     public void SendMessage(string methodName, object value = null)

@@ -22,7 +22,6 @@ public class Object
     public static bool operator !=(Object a, Object b) => !(a == b);
     public override bool Equals(object other) => other == null ? IsNull(this) : ReferenceEquals(this, other);
     public override int GetHashCode() => id;
-    public override string ToString() => name + " (" + GetType().FullName + ")";
 
     /// <summary>Copies the object (the whole hierarchy of a GameObject or Component), named "name(Clone)".</summary>
     public static Object Instantiate(Object original) => PlayerLoop.Instantiate(original, null, Quaternion.identity);

@@ -1,6 +1,4 @@
 // Part of the engine's plain stand-in: UnityEngine.Quaternion.
-using System.Globalization;
-
 namespace UnityEngine;
 
 /// <summary>A rotation. Euler angles are degrees, applied z, then x, then y, as the engine does.
@@ -70,6 +68,4 @@ public struct Quaternion
     /// <summary>Exact equality and hash of the components.</summary>
     public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
     public override int GetHashCode() => (x, y, z, w).GetHashCode();
-
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 }
