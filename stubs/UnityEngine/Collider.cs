@@ -27,15 +27,6 @@ public abstract class Collider : Component
         distance = 0;
         return false;
     }
-
-    internal Bounds WorldBox(Vector3 half)
-    {
-        Bounds box = new Bounds(transform.position, Vector3.zero);
-        for (int i = 0; i < 8; i++)
-            box.Encapsulate(transform.TransformPoint(Vector3.Scale(half,
-                new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-        return box;
-    }
 }
 
 /// <summary>A box collider: full size in local space, centred on its object.</summary>
@@ -43,7 +34,18 @@ public class BoxCollider : Collider
 {
     public Vector3 size = Vector3.one;
 
-    public override Bounds bounds => WorldBox(size * 0.5f);
+    /// <summary>World bounds around the box's eight corners.</summary>
+    public override Bounds bounds
+    {
+        get
+        {
+            Bounds box = new Bounds(transform.position, Vector3.zero);
+            for (int i = 0; i < 8; i++)
+                box.Encapsulate(transform.TransformPoint(Vector3.Scale(size * 0.5f,
+                    new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+            return box;
+        }
+    }
 
     internal override bool Cast(Vector3 origin, Vector3 direction, out float distance)
     {
