@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Security.Cryptography;
@@ -443,7 +444,7 @@ public class CS2N : ILocalSession
 					if (score == null || string.IsNullOrEmpty(score.InnerText))
 						callback(null);
 					else
-						callback(float.Parse(score.InnerText));
+						callback(float.Parse(score.InnerText, CultureInfo.InvariantCulture));
 				}
 				catch (Exception e)
 				{
@@ -489,7 +490,7 @@ public class CS2N : ILocalSession
 	public Coroutine SendCompetitionScore(string competitionID, float score, Action<float> scoreCallback = null, Action<string> errorHandler = null)
 	{
 		// perform request
-		return Scheduler.startCoroutine(MakeAuthorizedRequest(updateScoreUrl, "competition=" + competitionID + "&score=" + score, (response) =>
+		return Scheduler.startCoroutine(MakeAuthorizedRequest(updateScoreUrl, "competition=" + competitionID + "&score=" + score.ToString(CultureInfo.InvariantCulture), (response) =>
 		{
 			// check if response is empty
 			if (!string.IsNullOrEmpty(response))
@@ -504,7 +505,7 @@ public class CS2N : ILocalSession
 
 						// scoreCallback gets the score from the server's response, not the value
 						// that was sent.
-						scoreCallback(float.Parse(scoreResponse.SelectSingleNode("score").InnerText));
+						scoreCallback(float.Parse(scoreResponse.SelectSingleNode("score").InnerText, CultureInfo.InvariantCulture));
 					}
 					catch (Exception e)
 					{
@@ -668,15 +669,11 @@ public class CS2N : ILocalSession
 			// collect which achievements were obtained
 			if (!string.IsNullOrEmpty(xml))
 			{
-				// parseAchievementsXML has already added new slugs to the set, so CheckAchievement
-				// is true here and this loop raises no events.
+				// parseAchievementsXML lists only the slugs new to the local set, and has already
+				// added them to it.
 				foreach(AchievementRef current in parseAchievementsXML(xml))
 				{
-					if (!CheckAchievement(current))
-                    {
-                        this.achievements.Add(current);
-						OnAchievementEarned(current.DeRef());
-                    }
+					OnAchievementEarned(current.DeRef());
 				}
 			}
 			// refresh achievements from server

@@ -158,7 +158,7 @@ public class Ch4RFG : MonoBehaviour
 		spawnFish.AddComponent<FishAnimation>();
 		//Set Spawn Position
 		spawnFish.transform.position = location; 
-		spawnFish.transform.rotation = new Quaternion(0,0,0,0);			
+		spawnFish.transform.rotation = Quaternion.identity;			
 		spawnFish.transform.parent = transform; 
 		
 		// The float bound makes this run schoolOfFish times, rounded up: 20 gives 20 followers, so
@@ -181,7 +181,7 @@ public class Ch4RFG : MonoBehaviour
 		spawnFish.AddComponent<FishAnimation>();
 		//Set Spawn Position
 		spawnFish.transform.position = location;
-		spawnFish.transform.rotation = new Quaternion(0,0,0,0);	
+		spawnFish.transform.rotation = Quaternion.identity;	
 		spawnFish.transform.parent = transform;
 		
 		// this.largeSchool reads the count field, because the local variable of the same name

@@ -27,7 +27,7 @@ public class FishAnimation : MonoBehaviour
 
 	void Start()
 	{
-		// Spawned fish start with no usable rotation, so each picks its own heading.
+		// Each spawned fish picks its own heading, so they do not all swim one way.
 		heading = Random.Range(0f, 360f);
 		targetHeading = heading;
 		timeToChange = directionChangeInterval;

@@ -80,7 +80,7 @@ public class RandomFishGenerator : MonoBehaviour {
 		//run for how many fish you would like to spawn
 		for(i = 0; i < numberOfFish; i++)
 		{
-			location = new Vector3(0, 0, 0);
+			location = new Vector3(tankX + Random.Range(fishSpawnMinX, fishSpawnMaxX), Random.Range(fishHeightMin, fishHeightMax), tankZ + Random.Range(fishSpawnMinZ, fishSpawnMaxZ));
 			
 			//choose a random fish to spawn. The number in the end is the length of the fish list.
 			//if terrain animals are off, then minue 1 to keep from getting an error (original was 5, terrain animals false then is 4)
@@ -143,7 +143,7 @@ public class RandomFishGenerator : MonoBehaviour {
 		GameObject fishSchool =Instantiate(source) as GameObject;
 		fishSchool.AddComponent<FishAnimation>();
 		fishSchool.transform.localPosition = location;
-		fishSchool.transform.rotation = new Quaternion(0 , 0, 0, 0);     
+		fishSchool.transform.rotation = Quaternion.identity;
 		
 		
 		//creates more fish and constant distance from eachother to make it look like a school
@@ -163,7 +163,7 @@ public class RandomFishGenerator : MonoBehaviour {
 		GameObject fishSchool =Instantiate(source) as GameObject;
 		fishSchool.AddComponent<FishAnimation>();
 		fishSchool.transform.localPosition = location;
-		fishSchool.transform.rotation = new Quaternion(0 , 0, 0, 0);     
+		fishSchool.transform.rotation = Quaternion.identity;
 		
 		
 		//creates more fish and constant distance from eachother to make it look like a school

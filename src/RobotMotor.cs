@@ -342,7 +342,7 @@ public class RobotMotor : PositionedDevice
 			// only when that index changes.
 			if (master == null || master.binderChannel.ChannelIndex != binderChannel.SetPoint) {
 				master = transform.root
-					.FindComponentsInDescendents<RobotMotor>(m => m.binderChannel.ChannelIndex == binderChannel.SetPoint)
+					.FindComponentsInDescendents<RobotMotor>(m => m.binderChannel != null && m.binderChannel.ChannelIndex == binderChannel.SetPoint)
 					.FirstOrDefault();
 				if (master == null) {
 					Debug.LogWarning("Could not find master motor on channel " + binderChannel.SetPoint);

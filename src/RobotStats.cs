@@ -22,8 +22,8 @@ public class RobotStats
         
 		mass = globalRobotModel.rigidbody.mass;
 		centerofmass = globalRobotModel.GetComponent<RobotPhysicsTweaks>().centerOfMass;
-		globalRobotModel.transform.position = Vector3.zero;
-		globalRobotModel.transform.rotation = Quaternion.identity;
+		localRobotModel.transform.position = Vector3.zero;
+		localRobotModel.transform.rotation = Quaternion.identity;
 		bounds = localRobotModel.CalculateBounds();
 		Debug.Log(bounds);
 
@@ -59,8 +59,9 @@ public class RobotStats
 					Debug.LogWarning("Wheel " + w.name + " does not have appropriate collider attached");
 					return (Wheel?)null;
 				}
-				// The collider radius is local, so it is scaled by the collider's world Y scale.
-				return new Wheel(w.name, radius * collider.transform.lossyScale.y);
+				// A sphere or capsule radius is local, so it is scaled by the collider's world Y
+				// scale; the bounding box is already in world space.
+				return new Wheel(w.name, sphere != null || capsule != null ? radius * collider.transform.lossyScale.y : radius);
             })
             .Where(w => w.HasValue)
             .Cast<Wheel>()

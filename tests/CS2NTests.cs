@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -133,7 +134,12 @@ public class CS2NTests : IDisposable
         session.GetCompetitionScore("autumn", null, got.Add); Wait(5);
         session.SendCompetitionScore("winter", 1, null, got.Add); Wait(6);
         session.SendCompetitionScore("autumn", 1, null, got.Add); Wait(7);
-        Assert.Equal(new[] { "", "42", "42", "42", "Not found", "Competition closed", "Competition not found" }, got);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+        session.SendCompetitionScore("spring", 42.5f, v => got.Add(v.ToString(CultureInfo.InvariantCulture))); Wait(8);
+        session.GetCompetitionScore("spring", v => got.Add(v.Value.ToString(CultureInfo.InvariantCulture))); Wait(9);
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(new[] { "", "42", "42", "42", "Not found", "Competition closed", "Competition not found", "42.5", "42.5" }, got);
         session.OpenCompetitionSubmissionPage("spring");
         Assert.Contains(Site + "/competitions/spring/submission/edit", Application.openedURLs);
     }

@@ -85,13 +85,14 @@ public class LevelTests
     [Fact]
     public void FishSpawnSwimAndStayAheadOfTheRobot()
     {
-        Random.seed = 10;
+        Random.seed = 11;
         Game.Start("Atlantis Path");
         var groups = Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.name.StartsWith("p_")).ToList();
         Assert.Equal(10, groups.Count);
         foreach (string kind in new[] { "p_school", "p_large", "p_single", "p_stingray", "p_jelly", "p_sea" }) Assert.Contains(groups, t => t.name.StartsWith(kind));
         Assert.All(groups.Where(t => t.name.StartsWith("p_school")), t => Assert.Equal(20, t.childCount));
         Assert.All(groups.Where(t => t.name.StartsWith("p_large")), t => Assert.Equal(35, t.childCount));
+        Assert.All(groups.Where(t => t.name.StartsWith("p_school") || t.name.StartsWith("p_large")), t => Assert.InRange(t.position.y, 43, 50));
         Assert.All(groups.Where(t => t.name.Contains("jelly") || t.name.Contains("nettle")), t => Assert.NotNull(t.GetComponent<JellyFishAnimation>()));
         Assert.All(groups.Where(t => t.name.StartsWith("p_stingray") || t.name.StartsWith("p_single")), t => Assert.NotNull(t.GetComponent<FishAnimation>()));
         Transform urchin = groups.First(t => t.GetComponent<TerrainAnimation>());

@@ -97,6 +97,30 @@ public class MenuTests
     }
 
     [Fact]
+    public void RobotStatsMeasureAPosedModelAtRestAndLeaveItPosed()
+    {
+        Game.Start();
+        GameObject model = PlayerLoop.BuildPrefab(() =>
+        {
+            GameObject root = new GameObject("Posed");
+            root.AddComponent<RobotPhysicsTweaks>();
+            root.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.1f, 0.4f);
+            GameObject wheel = new GameObject("wheel");
+            wheel.transform.parent = root.transform;
+            wheel.transform.localScale = Vector3.one * 2;
+            wheel.AddComponent<BoxCollider>().size = new Vector3(0.02f, 0.1f, 0.1f);
+            root.transform.position = new Vector3(5, 0, 0);
+            root.transform.rotation = Quaternion.Euler(0, 90, 0);
+            return root;
+        });
+        Resources.Register("Robots/Posed", model);
+        RobotStats stats = new RobotStats(new RobotInfo { model = new ResourceReference { resource = "Robots/Posed" } });
+        Assert.Equal((new Vector3(5, 0, 0), Quaternion.Euler(0, 90, 0)), (model.transform.position, model.transform.rotation));
+        Assert.Equal((0f, 0.3f, 0.4f), (stats.bounds.center.x, stats.bounds.size.x, stats.bounds.size.z));
+        Assert.Equal(0.1f, stats.wheels[0].radius, 3);
+    }
+
+    [Fact]
     public void MediaButtonsOpenDocumentsAndWebsite()
     {
         Game.Start();

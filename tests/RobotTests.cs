@@ -28,6 +28,7 @@ public class RobotTests
         Assert.InRange(l.angle, 355, 365);
         Assert.Equal((TBinderMotorMode.Power, 0, 0f), (left.Mode, left.Command, l.velocity));
         left.Command = -100;
+        Game.Robot.AddComponent<RobotMotor>();
         right.Mode = TBinderMotorMode.Slave; right.SetPoint = 1; right.Command = 50;
         Game.Frames(6);
         Assert.True(l.velocity < 0);
