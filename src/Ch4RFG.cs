@@ -138,7 +138,7 @@ public class Ch4RFG : MonoBehaviour
 					}
 					if (randomFish == 3)
 					{
-						SpecailFish();
+						SpecialFish();
 					}
 				}
 			}
@@ -212,7 +212,7 @@ public class Ch4RFG : MonoBehaviour
 	/// Special fish get a behaviour chosen by name; a name matching neither check gets no extra
 	/// component.
 	/// </summary>
-	void SpecailFish()
+	void SpecialFish()
 	{
 		//Create the special fish prefab
 		GameObject specialFish = SpecialList[UnityEngine.Random.Range(0, SpecialList.Length)];

@@ -118,7 +118,7 @@ public class RandomFishGenerator : MonoBehaviour {
 		//these are the special fish, such as the jellyfish and the stingray
 			if(fish == 3)
 			{
-				SpecailFish();
+				SpecialFish();
 			}
 			
 		//these are the terrain animals placed along the robot's path
@@ -187,7 +187,7 @@ public class RandomFishGenerator : MonoBehaviour {
 	}
 	
 	//spawns the few fish that need the unqiue qualities
-	void SpecailFish()
+	void SpecialFish()
 	{
 		GameObject source = SpecialList[Random.Range(0, SpecialList.Length)];
 		GameObject specialFish = Instantiate(source) as GameObject;
