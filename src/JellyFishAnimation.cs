@@ -112,7 +112,7 @@ public class JellyFishAnimation : MonoBehaviour {
 		while(distanceToGround < 1)
 		{
 							yield return 1;
-					StartCoroutine(count("up"));
+					StartCoroutine(moveStep("up"));
 		}
 		
 		deltaY = 0;
@@ -121,7 +121,7 @@ public class JellyFishAnimation : MonoBehaviour {
 		while(distanceToGround > 2)
 		{
 					yield return 10;
-					StartCoroutine(count("down"));
+					StartCoroutine(moveStep("down"));
 		}
 		
 		yield return null;
@@ -131,20 +131,18 @@ public class JellyFishAnimation : MonoBehaviour {
 	}
 	
 	
-	IEnumerator count(string side) {
+	IEnumerator moveStep(string side) {
 		switch (side) {
 			
 		//if the jellyfish is too high, move down
 		case "down":
-			Vector3 forward2 = transform.TransformDirection(Vector3.up);
-			transform.position -= forward2 * Speed * Time.deltaTime;
+			transform.position -= transform.TransformDirection(Vector3.up) * Speed * Time.deltaTime;
 			yield return 5;
 			break;
 			
 		//if the jellyfish is too low, move up
 		case "up":
-			Vector3 forward1 = transform.TransformDirection(Vector3.up);
-			transform.position += forward1 * Speed * Time.deltaTime;
+			transform.position += transform.TransformDirection(Vector3.up) * Speed * Time.deltaTime;
 			yield return 5;
 			break;
 		default:

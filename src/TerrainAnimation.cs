@@ -20,10 +20,10 @@ public class TerrainAnimation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Vector3 robot = CM.currentRobot.transform.position;
+		Vector3 robotPos = CM.currentRobot.transform.position;
 		
 		//response can be changed to show when the terrain animals behind the robot are moved ahead. The higher the response, the earlier they move.
-		float response = robot.x - 10;
+		float response = robotPos.x - 10;
 		
 		urchLoc = urch.position;
 		
