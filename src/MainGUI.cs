@@ -87,7 +87,7 @@ public class MainGUI : MonoBehaviour
 
     void drawRobotWindow()
     {
-        GUI.Label(robotTitleTextRect, RobotInfo.current.name.ToString().ToUpper(), robotTitleTextStyle);
+        GUI.Label(robotTitleTextRect, RobotInfo.current.name.ToUpper(), robotTitleTextStyle);
 
         GUILayout.BeginArea(robotWindowRect, windowBackgroundStyle);
         {
@@ -207,7 +207,7 @@ public class MainGUI : MonoBehaviour
             ((CS2N)Session.current).ListVersions(delegate(CS2N.Download[] downloads)
             {
                 // Only the first listed download is compared; an empty list throws here.
-                updateVersion = downloads[0].version.ToString();
+                updateVersion = downloads[0].version;
                 if(downloads[0].version.CompareTo(ProductInfo.current.version) > 0)
                 {
                     ((CS2N)Session.current).GetDownloadUrl(downloads[0], delegate(string url)
@@ -417,8 +417,7 @@ public class MainGUI : MonoBehaviour
                         }
                         GUIStyle myStyle = new GUIStyle(BadgeStyle);
                         myStyle.normal.background = _AchievementsToShow[i].icon.GetImage();
-                        string acheiveName = _AchievementsToShow[i].name.Trim();
-						GUILayout.Label(acheiveName, myStyle);
+                        GUILayout.Label(_AchievementsToShow[i].name.Trim(), myStyle);
                         // A diamond is drawn between badges except after the last one.
                         if(i + 1 < _AchievementsToShow.Count && i + 1 != 5 * j)
                         {
@@ -440,6 +439,6 @@ public class MainGUI : MonoBehaviour
     void LoadAchievements()
     {
         // Shows only passed achievements, excluding this one slug.
-        _AchievementsToShow = Session.current.GetAchievements().Where(ach => ach.passed && ach.slug.ToString() != "RVW-RUAT-2-WORLD-1").ToList();
+        _AchievementsToShow = Session.current.GetAchievements().Where(ach => ach.passed && ach.slug != "RVW-RUAT-2-WORLD-1").ToList();
     }
 }

@@ -18,8 +18,7 @@ public class RobotPhysicsTweaks : MonoBehaviour
         var bounds = GetComponent<RobotControl>().CalculateBounds();
         // The default is the centre of the robot's bounds, converted from world space to local
         // space.
-        Vector3 localCenter = transform.InverseTransformPoint(bounds.center);
-        centerOfMass = localCenter;
+        centerOfMass = transform.InverseTransformPoint(bounds.center);
     }
 
     private void Awake() {
