@@ -227,7 +227,7 @@ public class LoginGUI : MonoBehaviour {
 											
 											cs2n_message = string.Empty;
 											activeWindow = Window.None;
-											PlayerPrefs.SetInt("ActiveLoginTab", 1); // CS2N
+											PlayerPrefs.SetInt("ActiveLoginTab", (int)Window.CS2NLogin);
 											break;
 										case LoginResult.ERROR_SEARCH:
 											Debug.Log("Login Unsuccessful");
@@ -310,7 +310,7 @@ public class LoginGUI : MonoBehaviour {
 									
 									local_message = string.Empty;
 									activeWindow = Window.None;
-									PlayerPrefs.SetInt("ActiveLoginTab", 2); // Local
+									PlayerPrefs.SetInt("ActiveLoginTab", (int)Window.LocalLogin);
 									break;
 								case LoginResult.ERROR_SEARCH:
 									Debug.Log("Local login credential mismatch");
@@ -342,7 +342,7 @@ public class LoginGUI : MonoBehaviour {
 			if(GUILayout.Button("LOG IN AS GUEST", guestLoginButtonStyle)) {
 				Session.current = new GuestSession();
 				activeWindow = Window.None;
-				PlayerPrefs.SetInt("ActiveLoginTab", 2); // Local
+				PlayerPrefs.SetInt("ActiveLoginTab", (int)Window.LocalLogin);
 			}
 			
 			if(GUILayout.Button("CREATE LOCAL ACCOUNT", createLocalAccountStyle)) {
@@ -396,7 +396,7 @@ public class LoginGUI : MonoBehaviour {
 										
 										local_message = string.Empty;
 										activeWindow = Window.None;
-										PlayerPrefs.SetInt("ActiveLoginTab", 2); // Local
+										PlayerPrefs.SetInt("ActiveLoginTab", (int)Window.LocalLogin);
 									} else {
 										Debug.Log("Login Unsuccessful after creating local user: " + System.Enum.GetName(typeof(LoginResult), success));
 										local_message = "Could not login with the newly created user account. Please try again";
